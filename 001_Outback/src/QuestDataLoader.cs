@@ -1,0 +1,27 @@
+using GameQuests;
+using UnityEngine;
+
+public static class QuestDataLoader
+{
+    public static QuestData LoadQuestData(string _name)
+    {
+        var txtAsset = DataLoader.LoadDataFile(_name, "quests", "Quests/QuestTemplate");
+        QuestData data = null;
+        data = JsonBuilder.LoadData(data, txtAsset, GetReplacementRules());
+        return data;
+    }
+
+    /// <summary>
+    /// Renames spaced JSON keys to field names the serializer can map, e.g. "Menu Text" to
+    /// MenuText.
+    /// </summary>
+    public static StringReplacementRules[] GetReplacementRules()
+    {
+        return new[]
+            {
+                    new StringReplacementRules("Menu Text", "MenuText"),
+                    new StringReplacementRules("Dialogue Text", "DialogueText"),
+                    new StringReplacementRules("Primary Race", "PrimaryRace"),
+            };
+    }
+}

@@ -1,0 +1,20 @@
+using Outback.CameraControll;
+using UnityEngine;
+
+// This additional stage to LT_TutorialStage class enable camera movements.
+
+namespace TorsaTra
+{
+    public class LT_EnableCameraMovement : LT_AdditionalStage
+    {
+        [SerializeField] private CameraControl m_TargetCameraController;
+
+        /// <summary>
+        /// Runs when the host stage stops, so camera control returns only after that stage ends.
+        /// </summary>
+        public override void DoAdditionalStage()
+        {
+            m_TargetCameraController.enabled = true;
+        }
+    }
+}
