@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Outback.Core;
 using Outback.Inventory;
 using UnityEngine.SceneManagement;
-using LetterboxEffect;
 
 /// <summary>
 /// Lookup order is the Resources "Temp/" folder first, then a bundle file under

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Outback.PlayerCharacter;
+using Outback.TestGamePlay;
 using Outback.Core;
 
 public class FlyingEnemy : Outback.EnemyBase
@@ -15,7 +15,7 @@ public class FlyingEnemy : Outback.EnemyBase
 
     private void OnTriggerEnter(Collider other)
     {
-        PlayerHealth targetPH = other.GetComponent<PlayerHealth>();
+        TestPlayerHealth targetPH = other.GetComponent<TestPlayerHealth>();
         // Only one attack loop runs at a time; another player collider entering while it runs is
         // ignored.
         if (targetPH && coroutine == null)
@@ -27,7 +27,7 @@ public class FlyingEnemy : Outback.EnemyBase
 
     private void OnTriggerExit(Collider other)
     {
-        PlayerHealth targetPH = other.GetComponent<PlayerHealth>();
+        TestPlayerHealth targetPH = other.GetComponent<TestPlayerHealth>();
         if (targetPH)
         {
             target = null;

@@ -4,6 +4,7 @@ using UnityEngine;
 
 [Serializable]
 public partial class Kangaroo : MonoBehaviour {
+	public Animator kangaroo;
 	public virtual void Start() {
 	}
 	

@@ -59,5 +59,9 @@ namespace Outback {
 			}
 		}
 
+		public virtual System.Collections.IEnumerator AtackCoroutine(float delay){
+			yield break;
+		}
+
 	}
 }

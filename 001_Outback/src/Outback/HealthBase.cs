@@ -27,11 +27,11 @@ namespace Outback
 		[SerializeField]
 		private GameObject m_ObjectDieEffect;
 		[SerializeField]
-		protected GUIHealthSlider m_healthSlider;
+		public GUIHealthSlider m_healthSlider;
 		[SerializeField]
 		private TestUIEffectPanel m_EffectPanel;
 		[SerializeField]
-		private SniperCriticalPoint[] m_criticalPoints;
+		protected SniperCriticalPoint[] m_criticalPoints;
 
 		public SniperCriticalPoint[] CriticalPoints {
 			get {
@@ -61,7 +61,7 @@ namespace Outback
 		}
 
 
-		protected void Start ()
+		protected virtual void Start ()
 		{
 			Init ();
 		}
@@ -91,7 +91,7 @@ namespace Outback
 							}
 						}
 
-						MeleeEnemy enemy = GetComponent<MeleeEnemy> ();
+						TestMeleeEnemy enemy = GetComponent<TestMeleeEnemy> ();
 						if (enemy) {
 							if(p.EnemyDamageMultiplayer!=0f)
 								enemy.SetDamageMultiplayer (p.EnemyDamageMultiplayer);

@@ -125,7 +125,7 @@ namespace Outback {
 
 						rY = Mathf.Lerp (rY, newRX, Time.deltaTime * 3f);
 						rX = Mathf.Lerp (rX, newRY, Time.deltaTime * 3f);
-						if (weapon.Status == WeaponBase.States.Ready) {
+						if (weapon.Status == WeaponStatus.ready) {
 							weapon.Attack ();
 						}
 					}

@@ -46,7 +46,7 @@ namespace Outback {
             set { m_accuracyMultiplayer = value; }
         }
         //------------------------------------------------
-        public float EnemyDamageMultiplayer { get { return m_EnemyDamage; } }
-        public float SpeedMultiplayer { get { return m_Speed; } }
+        public float EnemyDamageMultiplayer { get { return m_EnemyDamage; } set { m_EnemyDamage = value; } }
+        public float SpeedMultiplayer { get { return m_Speed; } set { m_Speed = value; } }
     }
 }

@@ -1,4 +1,4 @@
-using Outback.CameraControll;
+using Outback.TestGamePlay;
 using UnityEngine;
 
 // This additional stage to LT_TutorialStage class enable camera movements.
@@ -7,7 +7,7 @@ namespace TorsaTra
 {
     public class LT_EnableCameraMovement : LT_AdditionalStage
     {
-        [SerializeField] private CameraControl m_TargetCameraController;
+        [SerializeField] private TestCameraControl m_TargetCameraController;
 
         /// <summary>
         /// Runs when the host stage stops, so camera control returns only after that stage ends.

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using Outback.Core;
 using Outback.Weapon;
 using Outback.TimeManagment;
+using Outback.TestGamePlay;
 
 namespace Outback.GUI
 {
@@ -11,7 +12,7 @@ namespace Outback.GUI
     /// Shows the aimed-shot overlay for one enemy: pauses the game, keeps a render camera on the
     /// target and refreshes hit chances every real second.
     /// </summary>
-    [RequireComponent(typeof(DirectionEnemiesInUI))]
+    [RequireComponent(typeof(TestDirectionEnemiesInUI))]
     public class UISniperMode : MonoBehaviour
     {
         [SerializeField]
@@ -27,7 +28,7 @@ namespace Outback.GUI
         [SerializeField]
         Image m_HpBar;
         [SerializeField]
-        Weapon_Distans m_WeaponComponent;
+        TestWeapon_Distans m_WeaponComponent;
 
         Camera cam;
         EnemyBase target;

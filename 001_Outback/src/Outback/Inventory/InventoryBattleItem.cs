@@ -71,6 +71,7 @@ namespace Outback.Inventory
 
         private void Awake()
         {
+            countText = GetComponentInChildren<Text>();
         }
 
         private void setGraphics(Transform target)

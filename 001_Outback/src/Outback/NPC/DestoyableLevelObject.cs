@@ -1,8 +1,9 @@
 using UnityEngine;
+using Outback.TestGamePlay;
 
 namespace Outback.NPC
 {
-    public class DestoyableLevelObject : EnemyHealth
+    public class DestoyableLevelObject : TestEnemyHealth
     {
         [SerializeField] private GameObject[] m_MapObjects;
         [SerializeField] private GameObject m_EnableObj;

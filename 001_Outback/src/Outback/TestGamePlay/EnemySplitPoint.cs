@@ -59,6 +59,9 @@ namespace Outback.TestGamePlay
                         pathIndex = 0;
                     }
                 }
+
+                if (paths.Count > 0)
+                    enemy.GetComponent<splineMove>().SetPath(paths[pathIndex]);
             }
         }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Outback.TestGamePlay;
-using TestOutback;
 using UnityEngine;
 
 namespace Outback.TestGamePlay

@@ -45,7 +45,24 @@ namespace Outback.TestGamePlay
 
         public void Init(EnemyEditor enemy, PathManager path)
         {
-            
+            Enemy = enemy;
+            var health = GetComponent<TestHealthBase>();
+            health.MaxHealth = enemy.Health;
+            health.Init(enemy.SniperCriticalPoints.ToArray());
+            var melee = GetComponent<TestMeleeEnemy>();
+            if (melee)
+                melee.Damage = enemy.Damage;
+            // The preset speed goes to whichever mover the enemy has.
+            var agent = GetComponent<UnityEngine.AI.NavMeshAgent>();
+            if (agent)
+                agent.speed = enemy.Speed;
+            var move = GetComponent<splineMove>();
+            if (move)
+            {
+                move.speed = enemy.Speed;
+                if (path)
+                    move.SetPath(path);
+            }
         }
     }
 }

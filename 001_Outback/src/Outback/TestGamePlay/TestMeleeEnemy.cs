@@ -1,5 +1,4 @@
 using Outback.Core;
-using Outback.Sounds;
 using System.Collections;
 using UnityEngine;
 

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Outback.Core;
+using Outback.TimeManagment;
 
 namespace Outback.TestGamePlay 
 {
@@ -19,7 +21,7 @@ namespace Outback.TestGamePlay
 
         private Camera cam;
         private TestEnemy target;
-        public TestPause m_pause;
+        public Pause m_pause;
         private bool isStopPause = false;
 
         public bool IsActive { get; set; }
@@ -27,7 +29,7 @@ namespace Outback.TestGamePlay
         void Start()
         {
             TestGameInput.Action_SelectEnemySniperMode += selectEnemy;
-            TestGameInput.Action_TimeScale += deactivateUI;
+            GameInput.Action_TimeScale += deactivateUI;
             m_SniperUITransform.gameObject.SetActive(false);
             cam = Camera.main;
         }
@@ -35,7 +37,7 @@ namespace Outback.TestGamePlay
         private void OnDestroy()
         {
             TestGameInput.Action_SelectEnemySniperMode -= selectEnemy;
-            TestGameInput.Action_TimeScale -= deactivateUI;
+            GameInput.Action_TimeScale -= deactivateUI;
         }
 
         private void selectEnemy(TestHealthBase health, TestEnemy enemy)

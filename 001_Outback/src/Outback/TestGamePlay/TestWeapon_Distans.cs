@@ -86,7 +86,7 @@ namespace Outback.TestGamePlay
             baseAccuracy = m_Accuracy;
             StartCoroutine(checkMoveRoutine());
             bulletsCount = m_BulletsInMagazine;
-            var characterController = GetComponent<TestCharacterBase>();
+            var characterController = GetComponent<PlayerCharacterBase>();
             if (characterController)
                 characterController.StartTargeting(m_ShootPoint, this);
         }
@@ -97,7 +97,7 @@ namespace Outback.TestGamePlay
             m_Range = item.Radius;
             m_Accuracy = item.Accuracy;
             baseAccuracy = m_Accuracy;
-            m_ShootTime = item.ShootTime;
+            m_Rate = item.ShootTime;
             m_Damage = item.Damage;
             m_BulletsInMagazine = item.MagazineSize;
             bulletsCount = m_BulletsInMagazine;
@@ -231,7 +231,7 @@ namespace Outback.TestGamePlay
                 else
                 {
                     CurrentTarget = FindTarget();
-                    var characterState = GetComponent<TestCharacterBase>();
+                    var characterState = GetComponent<PlayerCharacterBase>();
                     if (characterState && CurrentTarget)
                         characterState.CurrentTarget = CurrentTarget.gameObject;
                 }
@@ -277,7 +277,7 @@ namespace Outback.TestGamePlay
         /// <summary>
         /// Hit chance shown to the player, in percent, from 0 to 95.
         /// </summary>
-        public float GetWeaponChance(TestHealthBase target, SniperTarget sniperTarget)
+        public float GetWeaponChance(HealthBase target, SniperTarget sniperTarget)
         {
             float dist = Vector3.Distance(m_ShootPoint.position, target.transform.position);
 

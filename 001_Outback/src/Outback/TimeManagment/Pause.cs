@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Outback.Player;
-using Coimbra;
 using Outback.Core;
 
 namespace Outback.TimeManagment

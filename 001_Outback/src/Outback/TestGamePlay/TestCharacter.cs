@@ -1,0 +1,61 @@
+using UnityEngine;
+using Outback.Core;
+
+namespace Outback.TestGamePlay
+{
+    /// <summary>
+    /// A mate in the battle: registers with the game controller and aims its weapon at the enemy
+    /// chosen in sniper mode or from the target list.
+    /// </summary>
+    public class TestCharacter : PlayerCharacterBase
+    {
+        [SerializeField]
+        private string m_CharacterName;
+
+        public string CharacterName
+        {
+            get { return m_CharacterName; }
+        }
+
+        /// <summary>
+        /// The point the mate was last sent to, or where it stands when it was sent nowhere.
+        /// </summary>
+        public Transform CurrentPoint
+        {
+            get
+            {
+                var move = GetComponent<TestMoveNavMesh>();
+                return move && move.Target ? move.Target : transform;
+            }
+        }
+
+        public TestHealthBase HealthComponent
+        {
+            get { return GetComponent<TestHealthBase>(); }
+        }
+
+        public TestWeapon_Distans WeaponComponent
+        {
+            get { return GetComponent<TestWeapon_Distans>(); }
+        }
+
+        private void Start()
+        {
+            TestGameController.Instance.Characters.Add(this);
+            TestGameInput.Action_SelectEnemy += selectEnemy;
+        }
+
+        private new void OnDestroy()
+        {
+            base.OnDestroy();
+            TestGameInput.Action_SelectEnemy -= selectEnemy;
+        }
+
+        private void selectEnemy(TestHealthBase health, TestEnemy enemy, SniperTarget target)
+        {
+            weapon.CurrentTarget = health;
+            weapon.currentSniperTarget = target;
+            currentTarget = health.gameObject;
+        }
+    }
+}
