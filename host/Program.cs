@@ -14,6 +14,8 @@ namespace OutbackHost
             {
                 host.Execute(line);
             }
+            if (host.Ended)
+                Console.WriteLine("the game has quit");
             return 0;
         }
     }
