@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static double time, realtime;
         internal static int frame;
         internal static int? pendingScene;
+        internal static bool building => built != null;
         internal static int activeScene = -1;
         internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
 
@@ -293,7 +294,14 @@ namespace UnityEngine
             if (v is Delegate d)
                 // Listeners on copied objects follow the copies, as wired calls do in Unity.
                 return Delegate.Combine(d.GetInvocationList().Select(x => x.Target != null && map.TryGetValue(x.Target, out var to) ? Delegate.CreateDelegate(t, to, x.Method) : x).ToArray());
-            if (!t.IsValueType && !(v is Object) && t.Assembly == typeof(Engine).Assembly && (t.IsSerializable || v is Events.UnityEvent))
+            if (v is Events.UnityEvent e)
+            {
+                var n = new Events.UnityEvent();
+                map[v] = n;
+                n.persistent = (Events.UnityAction)remap(e.persistent, map);
+                return n;
+            }
+            if (!t.IsValueType && !(v is Object) && t.Assembly == typeof(Engine).Assembly && t.IsSerializable)
             {
                 var n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
                 map[v] = n;
