@@ -34,9 +34,10 @@ namespace UnityEngine
             Time.deltaTime = Step * Time.timeScale;
             time += Time.deltaTime;
             realtime += Step;
-            Physics.Step();
+            // As Unity: Start runs before the first physics step of the object.
             foreach (var b in behaviours.ToArray())
                 if (b.on && !b.started) { b.started = true; send(b, "Start"); }
+            Physics.Step();
             broadcast("Update");
             foreach (var c in routines.ToArray())
                 if (!c.done) c.step();
