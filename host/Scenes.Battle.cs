@@ -78,6 +78,7 @@ namespace OutbackHost
             Set(pause, "m_GAPBonusBar", bonus);
             Set(gap, "m_NormalImages", new[] { bar });
             Set(gap, "m_SlowMotionImages", new[] { slowBar });
+            meter.AddComponent<Button>().onClick.AddListener(pause.PauseGame);
 
             var menu = UI("GameMenu", hud).AddComponent<TestGameMenu>();
             var pausePanel = Off(UI("PausePanel", hud, 0, 0, 400, 300));
@@ -135,12 +136,12 @@ namespace OutbackHost
             Layer(Obj("AttackPoint", null, -5, 0, -2), 2, 1).gameObject.AddComponent<AttackPoint>();
 
             // The exploding car, a fence that breaks 0.4 s after a blast, a crate that breaks at once.
-            var car = Obj("Car", null, -8, 0, 3);
+            var car = Obj("Car", null, -2, 0, 4);
             Box(car, 2, false);
             Set(car.AddComponent<ExplosionCar>(), "m_Radius", 6f);
             Set(car.GetComponent<ExplosionCar>(), "m_MaxDamage", 8f);
-            Breakable(Obj("Fence", null, -8, 0, 5.5f).AddComponent<TestDestroybleLevelObject>(), 5);
-            Breakable(Obj("Crate", null, -10, 0, 2).AddComponent<DestoyableLevelObject>(), 5);
+            Breakable(Obj("Fence", null, -2, 0, 6.5f).AddComponent<TestDestroybleLevelObject>(), 5);
+            Breakable(Obj("Crate", null, 0, 0, 5.5f).AddComponent<DestoyableLevelObject>(), 3);
 
             // Preset enemies walking SWS paths: spawner, split point, enemy point.
             Set(Layer(Obj("PathSpawner", null, -16, 0, 10), 2, 0.5f).gameObject.AddComponent<EnemiesStartPoint>(), "Enemies",
@@ -179,7 +180,7 @@ namespace OutbackHost
             Set(direction, "m_EnemyWavePoint", new[] { delayPoint });
             Set(direction, "m_arrow", arrow);
 
-            var input = Off(Obj("GameInput").AddComponent<TestInputController>());
+            var input = Off(Obj("InputController").AddComponent<TestInputController>());
             Set(input, "m_UISniperMode", sniperMode);
 
             // The talking head, above everything.

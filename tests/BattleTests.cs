@@ -1,0 +1,339 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Outback;
+using OutbackHost;
+using Outback.Core;
+using Outback.TestGamePlay;
+using SWS;
+using UnityEngine;
+using UnityEngine.AI;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace OutbackTests
+{
+    public class BattleTests
+    {
+        // The items the battle bar uses, and a save where every mate is armed.
+        const string Library = @"{""Items"":[
+{""ItemName"":""Pistol"",""Type"":1,""WeaponType"":3,""CharacterType"":0,""Graphics"":""Pistol"",""CellCount"":1,""Damage"":0.3,""MagazineSize"":8,""ReloadTime"":1.2,""ShootTime"":0.6,""Radius"":20,""Accuracy"":60},
+{""ItemName"":""Shotgun"",""Type"":1,""WeaponType"":0,""CharacterType"":0,""Graphics"":""Shotgun"",""CellCount"":2,""Damage"":0.8,""MagazineSize"":4,""ReloadTime"":2,""ShootTime"":1.2,""Radius"":15,""Accuracy"":35},
+{""ItemName"":""Zapper"",""Type"":1,""WeaponType"":1,""CharacterType"":1,""Graphics"":""Zapper"",""CellCount"":1,""Damage"":0.6,""MagazineSize"":3,""ReloadTime"":2.5,""ShootTime"":1.8,""Radius"":35,""Accuracy"":50},
+{""ItemName"":""Vest"",""Type"":2,""Graphics"":""Vest"",""Armor"":50},
+{""ItemName"":""Buckshot"",""Type"":3,""WeaponType"":0,""CharacterType"":0,""Graphics"":""Buckshot"",""Damage"":0.2,""Accuracy"":10}]}";
+        const string Save = @"{""Name"":[],""Count"":[],""InventoryCharacters"":[
+{""CharacterName"":""Bruce"",""Name"":[""null"",""Shotgun"",""Buckshot"",""Vest"",""Pistol"",""null""],""Count"":[0,1,5,1,1,0]},
+{""CharacterName"":""Sheila"",""Name"":[""Pistol""],""Count"":[1]},
+{""CharacterName"":""Xar"",""Name"":[""Zapper""],""Count"":[1]}]}";
+        // Reads the message and closes it: the game starts.
+        const string Start = "wait 1.5\npress Tap\nwait 0.1\npress Tap\nwait 0.1";
+        const string Z = "Hud/SniperMode/SniperUI/Zone";
+        const string Slot = "Hud/BattleBar/Items/ItemsPanel(Clone)/BattleSlot(Clone)#";
+
+        static Scene Battle()
+        {
+            var scene = new Scene("Battle");
+            File.WriteAllText(Path.Combine(scene.Data, "InventoryPlayerData.json"), Save);
+            Resources.Register("InventoryItemLibrary", new TextAsset(Library));
+            return scene;
+        }
+
+        static TestHealthBase Health(string name) => Get<TestHealthBase>(name);
+
+        static TestEnemy[] Enemies => WavesController.Instanse.Enemies.Where(e => e).ToArray();
+
+        // An object by path; "A#N/B" is child B of the Nth object named A.
+        static GameObject Find(string name)
+        {
+            int slash = name.IndexOf('/', name.IndexOf('#') + 1);
+            return name.Contains('#') && slash > 0 ? Host.Find(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1)).gameObject : Host.Find(name);
+        }
+
+        static T Get<T>(string name) where T : Component => Find(name).GetComponent<T>();
+
+        static bool On(string name) => Find(name).activeInHierarchy;
+
+        static string Click(Vector3 world)
+        {
+            var p = Camera.main.WorldToScreenPoint(world + Vector3.up);
+            return string.Format(CultureInfo.InvariantCulture, "click {0} {1}", p.x, p.y);
+        }
+
+        static object Field(object o, string name) =>
+            o.GetType().BaseType.BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        // J11: message (types out, tap shows all, tap closes), start, walk, countdown (tap starts early), waves with battle music, victory.
+        [Fact]
+        public void EventsRunFromMessageToVictory()
+        {
+            using var scene = Battle();
+            scene.Do("wait 1.5");
+            var message = Get<Text>("TalkingHead/Message").text;
+            Assert.True(message.Length > 0 && message.Length < 34);
+            scene.Do("press Tap\nwait 0.1");
+            Assert.Equal("Dingoes are coming! Hold the camp.", Get<Text>("TalkingHead/Message").text);
+            Assert.False(Get<TestInputController>("InputController").enabled);
+            scene.Do("press Tap\nwait 0.1");
+            Assert.True((bool)Get<Animator>("TalkingHead").Parameters["Stop"]);
+            Assert.True(Get<TestInputController>("InputController").enabled);
+            scene.Do("wait 3");
+            Assert.True(Vector3.Distance(Find("Bruce").transform.position, Find("PointLeft").transform.position) < 0.2f);
+            scene.Do("wait 2");
+            var fill = Get<Image>("Arrows/WaveCountdown/Fill").fillAmount;
+            Assert.InRange(fill, 0.1f, 0.99f);
+            scene.Do("press Arrows/WaveCountdown\nwait 0.1");
+            Assert.Equal("BattleMusic", Get<AudioSource>("Music").clip.name);
+            Assert.Single(Enemies);
+            scene.Do("wait 60");
+            Assert.Empty(Enemies);
+            Assert.Equal("CalmMusic", Get<AudioSource>("Music").clip.name);
+            Assert.True(On("Hud/VictoryPanel"));
+            Assert.Equal(0f, Time.timeScale);
+        }
+
+        // J12: mates shoot enemies down, enemies strike mates (HP slides on the bar's slider); with no mate left, defeat.
+        [Fact]
+        public void MatesAndEnemiesFightAndDefeatFollowsTheLastMate()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 18");
+            var bruce = Health("Bruce");
+            Assert.True(bruce.HP < 10);
+            Assert.Equal(bruce.HP / 10, Get<Slider>("Hud/BattleBar/Mates/BattleMate(Clone)#0/Health").value, 2);
+            Assert.InRange(Enemies.Length, 1, 3);
+            foreach (var mate in new[] { "Bruce", "Sheila", "Xar" })
+                scene.Do("send " + mate + " SetDamage 100 BaseBody");
+            scene.Do("wait 0.6");
+            Assert.Empty(TestGameController.Instance.Characters);
+            Assert.True(On("Bruce/DieEffect"));
+            Assert.False(On("Hud/DefeatPanel"));
+            scene.Do("wait 3");
+            Assert.True(On("Hud/DefeatPanel"));
+            Assert.Equal(0f, Time.timeScale);
+        }
+
+        // J13: a click on a mate makes it current (the bar follows; a second press centres the camera); axis, touch and rotate move the camera within its bounds; Escape pauses.
+        [Fact]
+        public void InputSelectsMatesAndMovesTheCamera()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 3");
+            scene.Do(Click(Find("Sheila").transform.position));
+            Assert.Equal("Sheila", TestGameController.Instance.CurrentCharacter.CharacterName);
+            var entries = Object.FindObjectsOfType<TestInventoryBattleCharacter>();
+            Assert.True(entries.Single(e => e.CharacterName == "Sheila").ItemsPanel.gameObject.activeSelf);
+            Assert.False(entries.Single(e => e.CharacterName == "Bruce").ItemsPanel.gameObject.activeSelf);
+            scene.Do("press Hud/BattleBar/Mates/BattleMate(Clone)#1");
+            var cam = Find("Main Camera").transform;
+            Assert.Equal(0f, cam.position.x, 2);
+            scene.Do("touch 700 300\ntouch 600 300\nuntouch");
+            Assert.True(cam.position.x > 1);
+            scene.Do("axis Horizontal 1\nwait 5\naxis Horizontal 0");
+            Assert.Equal(8f, cam.position.x, 2);
+            var turn = cam.rotation;
+            scene.Do("axis Rotate 1\nwait 1\naxis Rotate 0\ntouch 500 300 700 300\ntouch 450 300 750 350\nuntouch");
+            Assert.NotEqual(turn, cam.rotation);
+            scene.Do("tap escape");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(On("Hud/PausePanel"));
+            scene.Do("press Resume");
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        // J14: a click on an enemy slows the game and shows its zones with chance and multiplier; a zone's button aims the mates there and resumes.
+        [Fact]
+        public void SniperModeAimsAtTheChosenZone()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 12");
+            var enemy = Enemies[0];
+            scene.Do(Click(enemy.transform.position));
+            Assert.Equal(0.1f, Time.timeScale, 3);
+            Assert.True(On("SniperUI"));
+            scene.Do("wait 0.1");
+            Assert.Equal("Head", Get<Text>(Z + "1/TargetName").text);
+            Assert.Matches("^[0-9]+%$", Get<Text>(Z + "1/TargetChance").text);
+            Assert.InRange(int.Parse(Get<Text>(Z + "3/TargetChance").text.TrimEnd('%')), 0, 95);
+            Assert.Equal("x3", Get<Text>(Z + "3/DamageMultiplayerText").text);
+            Assert.True(On(Z + "2/SpeedEffect") && On(Z + "3/DamageEffect") && On(Z + "3/DizzyEffect"));
+            Assert.False(On(Z + "1/SpeedEffect") || On(Z + "1/DizzyEffect"));
+            scene.Do("press Zone1\nwait 0.1");
+            Assert.True(On(Z + "1/ActiveFrame"));
+            Assert.True(Find(Z + "3").transform.localScale.x < 0.9f);
+            scene.Do("wait 0.4");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(On("SniperUI"));
+            var weapon = Get<TestWeapon_Distans>("Bruce");
+            Assert.Equal(enemy.gameObject, weapon.CurrentTarget.gameObject);
+            Assert.Equal(SniperTarget.HeadShot, Field(weapon, "sniperTarget"));
+        }
+
+        // J15: the meter charges at full speed, drains in slow motion and ends it; hits add charge; five crits in 5 s give a gold boost.
+        [Fact]
+        public void MeterChargesDrainsAndBoosts()
+        {
+            using var scene = Battle();
+            var bar = Get<Image>("Hud/Meter/Bar");
+            scene.Do("wait 4");
+            var charged = bar.fillAmount;
+            Assert.InRange(charged, 0.12f, 0.18f);
+            scene.Do("send GameInput.Action_EnemiesCriticalDamage 1 false\nframes 1");
+            Assert.True(bar.fillAmount > charged + 0.02f);
+            scene.Do("press Meter\nframes 1");
+            Assert.Equal(0.1f, Time.timeScale, 3);
+            Assert.True(Get<Image>("Hud/Meter/SlowBar").enabled && !bar.enabled);
+            scene.Do("wait 0.5");
+            Assert.True(bar.fillAmount < charged);
+            scene.Do("wait 1");
+            Assert.Equal(1f, Time.timeScale);
+            for (int i = 0; i < 4; i++)
+                scene.Do("send GameInput.Action_EnemiesCriticalDamage 1 true");
+            Assert.NotEqual(Color.magenta, Get<Image>("Hud/Meter/Bonus").color);
+            scene.Do("send GameInput.Action_EnemiesCriticalDamage 1 true\nframes 2");
+            Assert.Equal(Color.magenta, Get<Image>("Hud/Meter/Bonus").color);
+            Assert.Equal(0.76f, bar.fillAmount, 2);
+            scene.Do("wait 5.1");
+            Assert.Equal(Color.white, Get<Image>("Hud/Meter/Bonus").color);
+        }
+
+        // J16: the bar equips the first weapon; a weapon slot equips (count = rounds), armour refills health once, ammo toggles only on its weapon.
+        [Fact]
+        public void BattleBarEquipsHealsAndTogglesAmmo()
+        {
+            using var scene = Battle();
+            scene.Do(Start);
+            var weapon = Get<TestWeapon_Distans>("Bruce");
+            Assert.Equal(WeaponType.shotgun, weapon.WeaponType);
+            Assert.Equal("Shotgun_small", Get<Image>(Slot + "1/Double/Icon").sprite.name);
+            Assert.False(On(Slot + "0/Single"));
+            Assert.Equal("GUI_Avatar_Bruce", Get<Image>("Hud/BattleBar/Mates/BattleMate(Clone)#0/Avatar").sprite.name);
+            scene.Do("press " + Slot + "2");
+            Assert.NotNull(weapon.AmmoItem);
+            Assert.True(On(Slot + "2/Single/ActiveFrame"));
+            scene.Do("press " + Slot + "2");
+            Assert.Null(weapon.AmmoItem);
+            scene.Do("press " + Slot + "4");
+            Assert.Equal(WeaponType.pistol, weapon.WeaponType);
+            Assert.Equal("8", Get<Text>(Slot + "4/Count").text);
+            scene.Do("press " + Slot + "2");
+            Assert.Null(weapon.AmmoItem);
+            scene.Do("send Bruce SetDamage 4 BaseBody\nwait 0.6");
+            Assert.Equal(6f, Health("Bruce").HP, 2);
+            scene.Do("press " + Slot + "3");
+            Assert.Equal(10f, Health("Bruce").HP);
+            Assert.False(Get<Image>(Slot + "3/Single/Icon").enabled);
+            scene.Do("send Bruce SetDamage 4 BaseBody\nwait 0.6\npress " + Slot + "3");
+            Assert.Equal(6f, Health("Bruce").HP, 2);
+        }
+
+        // J17: pause and resume; victory stops time; restart, next level and main menu go through the loading scene.
+        [Fact]
+        public void GameMenuPausesAndOpensLevels()
+        {
+            using var scene = Battle();
+            scene.Do("press PauseButton");
+            Assert.Equal(0f, Time.timeScale);
+            scene.Do("tap escape");
+            Assert.True(On("Hud/PausePanel"));
+            scene.Do("press Resume");
+            Assert.Equal(1f, Time.timeScale);
+            scene.Do("send GameMenu Victory");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(On("Hud/VictoryPanel"));
+            scene.Do("press NextLevel\nframes 1");
+            Assert.Equal(4, OutbackLevelsManager.CurrentLevel);
+            Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+            scene.Do("load Battle\npress PauseButton\npress Restart\nframes 1");
+            Assert.Equal(3, OutbackLevelsManager.CurrentLevel);
+            Assert.Equal(1f, Time.timeScale);
+            scene.Do("load Battle\npress PauseButton\npress Hud/PausePanel/MainMenu\nframes 1");
+            Assert.Equal(-1, OutbackLevelsManager.CurrentLevel);
+        }
+
+        // J18: an arrow per enemy, on the screen's edge only while its enemy is off screen; the wave marker stays inside.
+        [Fact]
+        public void ArrowsPointAtEnemiesOffScreen()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 6");
+            var marker = (RectTransform)Find("Arrows/WaveCountdown").transform;
+            Assert.InRange(marker.anchoredPosition.y, 0, 720 * 0.95f * 0.42f + 0.01f);
+            scene.Do("press Arrows/WaveCountdown\nframes 2");
+            var arrow = Object.FindObjectsOfType<TestEnemyInUI>().Single();
+            Assert.Equal(Enemies[0], arrow.Enemy);
+            Assert.Equal(720 * 0.95f / 2, ((RectTransform)arrow.transform).anchoredPosition.y, 2);
+            scene.Do("wait 1.5");
+            Assert.DoesNotContain(Object.FindObjectsOfType<TestEnemyInUI>(), a => a.Enemy == Enemies[0]);
+        }
+
+        // J19: the car's blast hurts by distance; the crate breaks at once, the fence 0.4 s later (map objects gone, trigger, replacement).
+        [Fact]
+        public void CarBlastBreaksObjects()
+        {
+            using var scene = Battle();
+            scene.Do("send Car Explode\nframes 1");
+            Assert.Null(Get<ExplosionCar>("Car"));
+            scene.Do("wait 0.6");
+            Assert.True(On("Crate/Broken"));
+            Assert.False(On("Fence/Broken"));
+            scene.Do("wait 0.4");
+            Assert.True(On("Fence/Broken"));
+            Assert.Throws<System.ArgumentException>(() => Find("Fence/Whole"));
+            Assert.True((bool)Get<Animator>("Fence").Parameters["Break"]);
+        }
+
+        // J20: preset enemies (speed, health, damage, zones) leave the spawner one by one; split and enemy points send them on other paths.
+        [Fact]
+        public void PathSpawnsFollowPresetsAndPoints()
+        {
+            using var scene = Battle();
+            scene.Do("send PathSpawner StartWave\nwait 0.6");
+            var first = Enemies.Single();
+            Assert.Equal("Dingo", first.Enemy.EnemyName);
+            Assert.Equal(2f, first.GetComponent<TestEnemyHealth>().MaxHealth);
+            Assert.Equal(new[] { "Head", "Legs", "Heart" }, first.GetComponent<TestEnemyHealth>().CriticalPoints.Select(p => p.NameKey));
+            Assert.Equal(1f, first.GetComponent<TestMeleeEnemy>().Damage);
+            Assert.Equal(2.5f, first.GetComponent<splineMove>().speed);
+            Assert.Equal("PathA", first.GetComponent<splineMove>().pathContainer.name);
+            scene.Do("wait 1");
+            Assert.Equal(2, Enemies.Length);
+            scene.Do("wait 3");
+            Assert.Equal("PathC", first.GetComponent<splineMove>().pathContainer.name);
+            var second = Enemies[1];
+            scene.Do("wait 6");
+            Assert.Equal("PathD", second.GetComponent<splineMove>().pathContainer.name);
+            Assert.Equal(3f, second.GetComponent<TestEnemyHealth>().MaxHealth);
+            Assert.Null(DataController.CreateEnemy("Nobody", Vector3.zero));
+        }
+
+        // J21: full health tool, aim all at a target, nav mesh rebuild, dizzy icon for 2 s, music and weapon sounds, point params and constants.
+        [Fact]
+        public void LevelToolsWork()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nsend LevelTools SetTarget Crate");
+            Assert.All(new[] { "Bruce", "Sheila", "Xar" }, m => Assert.Equal("Crate", Get<TestWeapon_Distans>(m).CurrentTarget.name));
+            scene.Do("wait 8");
+            Assert.True(On("Crate/Broken"));
+            Assert.Equal("Human_shotgun_Reload", Get<AudioSource>("Bruce").clip.name);
+            Assert.Equal("Alien_sniper_Reload", Get<AudioSource>("Xar").clip.name);
+            scene.Do("send LevelTools ReBuildNavMesh");
+            Assert.Equal(1, Get<NavMeshSurface>("Ground").BuildCount);
+            Assert.Equal(2, Get<NavMeshSurface>("SplitPoint/Surface").BuildCount);
+            scene.Do("send Hud/EffectPanel SetDizzyEffect\nwait 1.9");
+            Assert.True(On("Hud/EffectPanel/Dizzy"));
+            scene.Do("wait 0.2");
+            Assert.False(On("Hud/EffectPanel/Dizzy"));
+            scene.Do("press FullHealthButton\nsend Bruce SetDamage 4 BaseBody\nwait 1");
+            Assert.Equal(6f, Health("Bruce").HP, 2);
+            scene.Do("wait 4.5");
+            Assert.Equal(10f, Health("Bruce").HP);
+            Assert.Equal(1.3f, DataController.GetParams("High").Accuracy);
+            Assert.Null(DataController.GetParams("Nowhere"));
+            Assert.Equal(0.4f, GameConstants.DischargeSpeed, 3);
+        }
+    }
+}
