@@ -335,5 +335,50 @@ namespace OutbackTests
             Assert.Null(DataController.GetParams("Nowhere"));
             Assert.Equal(0.4f, GameConstants.DischargeSpeed, 3);
         }
+            // Zones: a heart hit raises the strike only upward and shows the damage icon, a leg hit slows and shows the speed icon; ammo adds while it lasts.
+        [Fact]
+        public void ZoneHitsAndAmmoFollowTheirRules()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 6\npress Arrows/WaveCountdown\nwait 0.1");
+            var enemy = Enemies[0];
+            var melee = enemy.GetComponent<TestMeleeEnemy>();
+            enemy.GetComponent<TestEnemyHealth>().MaxHealth = 100;
+            enemy.name = "Target";
+            scene.Do("send Target SetDamage 0.1 CriticalPoint\nsend Target SetDamage 0.1 HeadShot\nframes 1");
+            Assert.Equal(1.5f, melee.Damage);
+            Assert.True(On("Target/EffectPanel/Damage"));
+            Assert.False(On("Target/EffectPanel/Speed"));
+            melee.SetDamageMultiplayer(1.2f);
+            Assert.Equal(1.5f, melee.Damage);
+            scene.Do("send Target SetDamage 0.1 MovementBody\nframes 1");
+            Assert.Equal(2.5f * 0.5f, enemy.GetComponent<NavMeshAgent>().speed);
+            Assert.True(On("Target/EffectPanel/Speed"));
+
+            var weapon = Get<TestWeapon_Distans>("Bruce");
+            scene.Do("press " + Slot + "2");
+            var ammo = weapon.AmmoItem;
+            Assert.Equal(35f + 10f, weapon.GetWeaponChance(enemy.GetComponent<TestEnemyHealth>(), SniperTarget.BaseBody) - (100 - 45f) * (1 - Vector3.Distance(Find("Bruce/ShootPoint").transform.position, enemy.transform.position) / 15f), 2);
+            ammo.Count = 0;
+            Assert.Null(weapon.AmmoItem);
+        }
+
+        // Input guards: clicks do nothing while the game is paused or sniper mode is open; Escape does not pause over a pause; a late tap on the countdown is ignored.
+        [Fact]
+        public void InputIsIgnoredWhilePausedOrAiming()
+        {
+            using var scene = Battle();
+            scene.Do(Start + "\nwait 12");
+            var enemy = Enemies[0];
+            scene.Do("press PauseButton\n" + Click(enemy.transform.position));
+            Assert.False(Get<TestUISniperMode>("Hud/SniperMode").IsActive);
+            scene.Do("press Resume\n" + Click(enemy.transform.position));
+            Assert.True(Get<TestUISniperMode>("Hud/SniperMode").IsActive);
+            scene.Do(Click(Find("Sheila").transform.position));
+            Assert.Equal("Bruce", TestGameController.Instance.CurrentCharacter.CharacterName);
+            scene.Do("press " + Z + "2\nwait 0.5\nsend GameMenu StopGame\ntap escape");
+            Assert.False(On("Hud/PausePanel"));
+            Assert.Equal(0, Object.FindObjectsOfType<DelayEnemyWavePoint>().Length);
+        }
     }
 }
