@@ -88,6 +88,25 @@ namespace UnityEngine.UI
         }
     }
 
+    // Places its active children in rows of constraintCount (fixed column count) from the top left.
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize = new Vector2(100, 100);
+        public int constraintCount = 1;
+
+        private void LateUpdate()
+        {
+            Vector2 size = ((RectTransform)transform).sizeDelta;
+            int i = 0;
+            foreach (Transform child in transform)
+                if (child.gameObject.activeSelf)
+                {
+                    child.localPosition = new Vector3((cellSize.x - size.x) / 2 + i % constraintCount * cellSize.x, (size.y - cellSize.y) / 2 - i / constraintCount * cellSize.y, 0);
+                    i++;
+                }
+        }
+    }
+
     public class Slider : UIBehaviour
     {
         public float minValue;

@@ -306,8 +306,8 @@ namespace Outback.Inventory
 
         /// <summary>
         /// bottomObj is whatever lies under the pointer on drop. With nothing there, an item from a
-        /// character goes back to main. An item from main is reassigned to its own cell so it snaps
-        /// back.
+        /// character goes back to main. An item from main rejoins the main list (the drag took it out)
+        /// and is reassigned to its own cell so it snaps back.
         /// </summary>
         public void MoveItem(DraggableInventoryItemObject dragItem, GameObject bottomObj)
         {
@@ -320,6 +320,7 @@ namespace Outback.Inventory
                 }
                 else
                 {
+                    mainItems.Add(dragItem);
                     dragItem.CurrentCell = dragItem.CurrentCell;
                 }
 
