@@ -52,8 +52,8 @@ namespace OutbackHost
             panel.SetActive(false);
 
             var manager = Obj("Inventory").AddComponent<InventoryManager>();
-            Set(manager, "m_MainItemView", grid("Store", canvas, -400, 4, 5));
-            Set(manager, "m_CharacterItemView", grid("Mate", canvas, 0, 2, 3));
+            Set(manager, "m_MainItemView", grid(UI("Store", canvas, -400, 0, 320, 400), 80, 4));
+            Set(manager, "m_CharacterItemView", grid(UI("Mate", canvas, 0, 0, 160, 240), 80, 2));
             Set(manager, "m_AllertWindow", alert);
             manager.MainCell = inventoryCell("MainCell");
             manager.CharCell = inventoryCell("CharCell");
@@ -139,7 +139,8 @@ namespace OutbackHost
             toMenu.onClick.AddListener(() => goTo.LoadScene("MainMenu"));
 
             // The first battle bar: a character entry and an items panel a saved character.
-            var bar = UI("BattleBar", canvas, -300, -320, 300, 60);
+            var bar = UI("BattleBar", canvas, -400, -320, 180, 60);
+            grid(bar, 60, 3);
             var entry = uiPrefab("BattleCharacter", 60, 60);
             var character = entry.AddComponent<InventoryBattleCharacter>();
             foreach (var image in new[] { "Normal", "Active", "HpFill" })
@@ -150,8 +151,9 @@ namespace OutbackHost
             Set(battleItem, "m_SingleGraphics", battleSlot("Single", slot.transform, 60));
             Set(battleItem, "m_DoubleGraphics", battleSlot("Double", slot.transform, 120));
             Label("Count", slot.transform, "", 20, -20, 30, 20);
-            var itemsPanel = uiPrefab("ItemsPanel", 400, 60);
-            itemsPanel.transform.localPosition = new Vector3(200, -320, 0);
+            var itemsPanel = uiPrefab("ItemsPanel", 360, 60);
+            grid(itemsPanel, 60, 6);
+            itemsPanel.transform.localPosition = new Vector3(-100, -320, 0);
             var battleBar = bar.AddComponent<InventoryBattleManager>();
             Set(battleBar, "m_BattleItem", slot);
             Set(battleBar, "m_Character", entry);
@@ -170,12 +172,11 @@ namespace OutbackHost
             return go;
         }
 
-        // A view whose cells are laid out in rows.
-        static Transform grid(string name, Transform parent, float x, int columns, int rows)
+        // A view whose children are laid out in rows.
+        static Transform grid(GameObject go, float cell, int columns)
         {
-            var go = UI(name, parent, x, 0, 80 * columns, 80 * rows);
             var grid = go.AddComponent<GridLayoutGroup>();
-            grid.cellSize = new Vector2(80, 80);
+            grid.cellSize = new Vector2(cell, cell);
             grid.constraintCount = columns;
             return go.transform;
         }
