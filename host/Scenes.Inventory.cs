@@ -114,7 +114,8 @@ namespace OutbackHost
                 tab.onClick.AddListener(sort.Sort);
             }
 
-            var avatars = UI("Avatars", canvas, 0, 240, 300, 80);
+            var avatars = UI("Avatars", canvas, 0, 240, 240, 80);
+            grid(avatars, 80, 3);
             var avatar = uiPrefab("Avatar", 80, 80);
             avatar.AddComponent<Button>();
             Set(avatar.AddComponent<CharacterSelectButton>(), "m_Avatar", avatar.AddComponent<Image>());
