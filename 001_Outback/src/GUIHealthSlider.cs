@@ -21,6 +21,7 @@ public class GUIHealthSlider : MonoBehaviour
     GUIHealthSlider m_HealthActive;
     [SerializeField]
     Image m_HpFill;
+    Color fillClr, bgClr;
     // Use this for initialization
     void Start()
     {
@@ -29,6 +30,12 @@ public class GUIHealthSlider : MonoBehaviour
             return;        }
 
         m_slider.gameObject.SetActive(false);
+        // Taken once: a flash restarted mid-way would otherwise keep the flash colours for good.
+        if (m_background && m_fill)
+        {
+            fillClr = m_fill.color;
+            bgClr = m_background.color;
+        }
     }
 
     public virtual void SetValue(float val, bool miss)
@@ -65,9 +72,6 @@ public class GUIHealthSlider : MonoBehaviour
     {
         if (!m_HpFill)
         {
-            Color fillClr = m_fill.color;
-            Color bgClr = m_background.color;
-
             m_fill.color = Color.white;
             m_background.color = new Color(1, 1, 1, 0.5f);
 
