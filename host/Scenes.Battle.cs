@@ -18,6 +18,8 @@ namespace OutbackHost
     {
         // The mates, as named in the saved inventory.
         static readonly string[] BattleMates = { "Bruce", "Sheila", "Xar" };
+        // The turn of the mates' steering clips, degrees per second at Steer 1.
+        const float SteerRate = 120;
 
         // The battle level, seen from above by an orthographic camera (1 unit = 36 px, x right, z up the screen).
         static void Battle()
@@ -52,6 +54,7 @@ namespace OutbackHost
             var calm = Clip("CalmMusic", 0);
             source.clip = calm;
             source.loop = true;
+            source.playOnAwake = true;
             var musicControl = music.AddComponent<TestGameMusicController>();
             Set(musicControl, "m_CalmMusic", calm);
             Set(musicControl, "m_BattleMusic", Clip("BattleMusic", 0));
@@ -303,7 +306,7 @@ namespace OutbackHost
         {
             var go = Obj(name, null, x, 0, z);
             Box(go, 1, false);
-            go.AddComponent<Animator>();
+            go.AddComponent<Animator>().TurnRates["Steer"] = SteerRate;
             var agent = go.AddComponent<NavMeshAgent>();
             agent.speed = 3;
             agent.stoppingDistance = 0.1f;

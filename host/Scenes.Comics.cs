@@ -17,7 +17,7 @@ namespace OutbackHost
             var music = Obj("Music").AddComponent<AudioSource>();
             music.clip = Clip("ComicsMusic", 0);
             music.loop = true;
-            music.Play();   // Play On Awake
+            music.playOnAwake = true;
             var fading = music.gameObject.AddComponent<ComicsMusicController>();
             Set(fading, "m_FadingTime", 1f);
             Set(fading, "m_StartFirstFading", 0f);

@@ -21,7 +21,7 @@ namespace OutbackHost
 
             // The player: health with a slider, the character that aims, a sniper rifle.
             var player = Obj("Player");
-            player.AddComponent<Animator>();
+            player.AddComponent<Animator>().TurnRates["Steer"] = SteerRate;
             player.AddComponent<SphereCollider>().center = new Vector3(0, 1, 0);
             var shootPoint = Obj("ShootPoint", player.transform, 0, 1.5f, 0.5f);
             var playerDeath = Obj("PlayerDeath", player.transform);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): an Animator that keeps its parameters and played states; nothing is animated.
+// Stand-in for the Unity engine (UnityEngine): an Animator that keeps its parameters and played states; nothing is
+// animated but a plain root motion: the turns the host gives per float parameter.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,6 +18,8 @@ namespace UnityEngine
         // Played state name by layer.
         public IReadOnlyDictionary<int, string> States => states ??= new Dictionary<int, string>();
         public IReadOnlyDictionary<int, float> LayerWeights => layerWeights ??= new Dictionary<int, float>();
+        // Root motion: per float parameter, degrees per second turned about Y at the value 1 (as the clip holds it).
+        public Dictionary<string, float> TurnRates = new Dictionary<string, float>();
 
         public static int StringToHash(string name)
         {
@@ -39,6 +42,13 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight)
         {
             (layerWeights ??= new Dictionary<int, float>())[layerIndex] = weight;
+        }
+
+        private void Update()
+        {
+            foreach (var turn in TurnRates)
+                if (Parameters.TryGetValue(turn.Key, out object v) && v is float f)
+                    transform.Rotate(new Vector3(0, f * turn.Value * Time.deltaTime, 0));
         }
 
         private void set(string name, object value)

@@ -95,7 +95,15 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => before.Contains(key) && !now.Contains(key);
         public static bool GetKey(string name) => GetKey(keyCode(name));
         public static bool GetKeyDown(string name) => GetKeyDown(keyCode(name));
-        public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
+        // An axis set by the host; else, as the default input settings, Horizontal and Vertical from the arrows and A/D, W/S.
+        public static float GetAxisRaw(string axisName)
+        {
+            if (axes.TryGetValue(axisName, out var v)) return v;
+            if (axisName == "Horizontal") return pair(KeyCode.RightArrow, KeyCode.D) - pair(KeyCode.LeftArrow, KeyCode.A);
+            if (axisName == "Vertical") return pair(KeyCode.UpArrow, KeyCode.W) - pair(KeyCode.DownArrow, KeyCode.S);
+            return 0;
+        }
+        static float pair(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1 : 0;
         public static bool GetMouseButtonDown(int button) => mouseNow[button] && !mouseBefore[button];
         public static bool GetMouseButtonUp(int button) => mouseBefore[button] && !mouseNow[button];
         public static int touchCount => current.Length;
