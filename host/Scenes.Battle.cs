@@ -25,11 +25,10 @@ namespace OutbackHost
         static void Battle()
         {
             Events();
-            var cam = MainCamera(0, 20, 0);
-            cam.transform.rotation = Quaternion.Euler(90, 0, 0);
+            var camControl = Off(CameraRig(20, 0, 90));
+            var cam = camControl.GetComponentInChildren<Camera>();
             cam.orthographic = true;
             cam.orthographicSize = 10;
-            var camControl = Off(cam.gameObject.AddComponent<TestCameraControl>());
             Set(camControl, "m_NorthBound", 6f);
             Set(camControl, "m_SouthBound", 6f);
             Set(camControl, "m_WestBound", 8f);

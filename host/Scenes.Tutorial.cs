@@ -12,7 +12,7 @@ namespace OutbackHost
         static void Tutorial()
         {
             Events();
-            var camera = MainCamera().gameObject.AddComponent<TestCameraControl>();
+            var camera = CameraRig(0, -10, 0);
             camera.enabled = false;
             Obj("Input").AddComponent<TestInputController>();
             Obj("Crate", null, 3, 1, 10);

@@ -136,6 +136,7 @@ namespace OutbackTests
             var turn = cam.rotation;
             scene.Do("axis Rotate 1\nwait 1\naxis Rotate 0\ntouch 500 300 700 300\ntouch 450 300 750 350\nuntouch");
             Assert.NotEqual(turn, cam.rotation);
+            Assert.Equal(18.7f, cam.position.y, 1);
             scene.Do("tap escape");
             Assert.Equal(0f, Time.timeScale);
             Assert.True(On("Hud/PausePanel"));

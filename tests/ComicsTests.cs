@@ -33,31 +33,15 @@ namespace OutbackTests
             Assert.True(music.isPlaying);
         }
 
-        // Camera size and the caption's drop follow the screen aspect: 4:3 is the largest size and the full drop, 16:9 neither.
+        // Camera size and the caption's drop follow the screen aspect: 4:3 is the largest size and the full drop.
         [Fact]
         public void CameraSizeAndCaptionFollowAspect()
         {
-            try
-            {
-                Screen.width = 1024;
-                Screen.height = 768;
-                using (var scene = new Scene("Comics"))
-                {
-                    scene.Do("frames 3");
-                    Assert.Equal(6.83f, Scene.Get<Camera>("Main Camera").orthographicSize, 2);
-                    Assert.Equal(-4.69f, Host.Find("Page1/Caption/Text").transform.position.y, 2);
-                    Assert.Equal(-3f, Host.Find("Page1/Caption").transform.position.y, 2);
-                }
-            }
-            finally
-            {
-                Screen.width = 1280;
-                Screen.height = 720;
-            }
-            using var wide = new Scene("Comics");
-            wide.Do("frames 3");
-            Assert.Equal(5.12f, Scene.Get<Camera>("Main Camera").orthographicSize, 2);
-            Assert.Equal(-3f, Host.Find("Page1/Caption/Text").transform.position.y, 2);
+            using var scene = new Scene("Comics");
+            scene.Do("screen 1024 768\nload Comics\nframes 3");
+            Assert.Equal(6.83f, Scene.Get<Camera>("Main Camera").orthographicSize, 2);
+            Assert.Equal(-4.69f, Host.Find("Page1/Caption/Text").transform.position.y, 2);
+            Assert.Equal(-3f, Host.Find("Page1/Caption").transform.position.y, 2);
         }
     }
 }

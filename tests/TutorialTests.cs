@@ -22,7 +22,7 @@ namespace OutbackTests
         {
             using var scene = new Scene("Tutorial");
             var text = Scene.Get<Text>("TalkingHeadText");
-            var camera = Scene.Get<TestCameraControl>("Main Camera");
+            var camera = Scene.Get<TestCameraControl>("CameraRig");
             scene.Do("wait 2.9");
             Assert.False(triggered("TalkingHead", "Start"));
             scene.Do("wait 1.6");

@@ -94,6 +94,8 @@ namespace UnityEngine
             time = realtime = 0; frame = 0;
             Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;
+            Screen.width = 1280;
+            Screen.height = 720;
             Input.reset();
             Resources.assets.Clear();
             Application.QuitRequested = false;
