@@ -12,12 +12,6 @@ namespace UnityEngine.AI
 
         private Vector3 target;
 
-        public Vector3 destination
-        {
-            get => target;
-            set => SetDestination(value);
-        }
-
         // Straight-line distance left, 0 without a path; within a hair of the stopping distance counts as there.
         public float remainingDistance
         {
@@ -33,12 +27,6 @@ namespace UnityEngine.AI
             this.target = target;
             hasPath = true;
             return true;
-        }
-
-        public void ResetPath()
-        {
-            hasPath = false;
-            velocity = Vector3.zero;
         }
 
         // Walks at speed in scaled time, stops at the stopping distance, turns (on the ground plane) to face the way it goes.

@@ -20,8 +20,6 @@ namespace UnityEngine.Events
         // Listeners wired while a scene is built stand for the inspector's: copies of the object keep them.
         internal UnityAction persistent, calls;
         public void AddListener(UnityAction call) { if (Engine.building) persistent += call; else calls += call; }
-        public void RemoveListener(UnityAction call) { persistent -= call; calls -= call; }
-        public void RemoveAllListeners() => calls = null;
         public void Invoke() { persistent?.Invoke(); calls?.Invoke(); }
     }
 }

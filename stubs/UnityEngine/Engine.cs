@@ -164,7 +164,7 @@ namespace UnityEngine
         static void invoke(Behaviour b, string name)
         {
             var m = method(b.GetType(), name, 0);
-            if (m == null) { Debug.LogError($"Trying to Invoke method: {b.GetType().Name}.{name} couldn't be called."); return; }
+            if (m == null) { Debug.LogError($"Invoke: no method {b.GetType().Name}.{name} to call."); return; }
             try { m.Invoke(b, null); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
@@ -173,7 +173,7 @@ namespace UnityEngine
         {
             if (!b.go.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{b.name}' is inactive!");
+                Debug.LogError($"StartCoroutine: '{b.name}' is not active, so no coroutine was started.");
                 return null;
             }
             var c = new Coroutine(b, e, name);
@@ -323,7 +323,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {
@@ -372,19 +372,18 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static List<string> SceneNames => Engine.scenes.Select(s => s.name).ToList();
-        public static int sceneCountInBuildSettings => Engine.scenes.Count;
         public static void Register(string name, Action build) => Engine.scenes.Add((name, build));
         public static Scene GetActiveScene() =>
             new Scene { buildIndex = Engine.activeScene, name = Engine.activeScene < 0 ? "" : Engine.scenes[Engine.activeScene].name };
         public static void LoadScene(int sceneBuildIndex)
         {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.scenes.Count) Debug.LogError($"Scene with build index {sceneBuildIndex} couldn't be loaded.");
+            if (sceneBuildIndex < 0 || sceneBuildIndex >= Engine.scenes.Count) Debug.LogError($"LoadScene: no scene has the index {sceneBuildIndex}; nothing was loaded.");
             else Engine.pendingScene = sceneBuildIndex;
         }
         public static void LoadScene(string sceneName)
         {
             int i = Engine.scenes.FindIndex(s => s.name == sceneName);
-            if (i < 0) Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings.");
+            if (i < 0) Debug.LogError($"LoadScene: no scene '{sceneName}' is in the scene list; nothing was loaded.");
             else Engine.pendingScene = i;
         }
     }

@@ -16,7 +16,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public int pointerId;
         public Vector2 position;
         public Vector2 delta;
         public Vector2 pressPosition;
@@ -81,7 +80,7 @@ namespace UnityEngine.EventSystems
         {
             if (!m_PointerData.TryGetValue(id, out data) && create)
             {
-                data = new PointerEventData(EventSystem.current) { pointerId = id };
+                data = new PointerEventData(EventSystem.current);
                 m_PointerData.Add(id, data);
                 return true;
             }

@@ -7,9 +7,9 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
+        Return, Escape, Space,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        A, D, S, W,
         UpArrow, DownArrow, RightArrow, LeftArrow
     }
 
@@ -18,7 +18,7 @@ namespace UnityEngine
     public struct Touch
     {
         public int fingerId;
-        public Vector2 position, deltaPosition;
+        public Vector2 position;
         public TouchPhase phase;
     }
 
@@ -56,7 +56,7 @@ namespace UnityEngine
             }
             if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
             if (Enum.TryParse(n, true, out KeyCode k)) return k;
-            throw new ArgumentException($"Input Key named: {name} is unknown");
+            throw new ArgumentException($"no key named '{name}'");
         }
 
         internal static void beginFrame()
@@ -71,7 +71,7 @@ namespace UnityEngine
             {
                 var p = current.Where(t => t.fingerId == i && t.phase != TouchPhase.Ended).Select(t => (Touch?)t).FirstOrDefault();
                 var d = p == null ? Vector2.zero : fingers[i] - p.Value.position;
-                next.Add(new Touch { fingerId = i, position = fingers[i], deltaPosition = d, phase = p == null ? TouchPhase.Began : d == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved });
+                next.Add(new Touch { fingerId = i, position = fingers[i], phase = p == null ? TouchPhase.Began : d == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved });
             }
             foreach (var t in current)
                 if (t.fingerId >= fingers.Length && t.phase != TouchPhase.Ended)

@@ -128,7 +128,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -154,7 +153,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) =>
             Engine.startCoroutine(this, (IEnumerator)Engine.method(GetType(), methodName, 0).Invoke(this, null), methodName);
         public void StopCoroutine(Coroutine routine) => stop(c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => stop(c => c.root == routine);
         public void StopCoroutine(string methodName) => stop(c => c.method == methodName);
         public void StopAllCoroutines() => stop(c => true);
         void stop(Func<Coroutine, bool> which)
@@ -184,14 +182,13 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal string method;
-        internal IEnumerator root;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         Func<bool> wait;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root, string method)
         {
-            this.owner = owner; this.root = root; this.method = method;
+            this.owner = owner; this.method = method;
             stack.Push(root);
         }
 

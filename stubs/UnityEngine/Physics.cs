@@ -123,9 +123,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        // As Unity: the other body's object when it has one, else the collider's.
-        public Transform transform => collider.attachedRigidbody != null ? collider.attachedRigidbody.transform : collider.transform;
-        public GameObject gameObject => transform.gameObject;
     }
 
     public class Rigidbody : Component
@@ -158,13 +155,10 @@ namespace UnityEngine
             this.origin = origin;
             this.direction = direction.normalized;
         }
-
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public float distance;
         public Collider collider;
         public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
@@ -177,7 +171,6 @@ namespace UnityEngine
         public int value;
 
         public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }
 
     public static class Physics
@@ -210,7 +203,7 @@ namespace UnityEngine
                     continue;
                 float t = c.Cast(ray.origin, dir);
                 if (t >= 0 && t <= maxDistance)
-                    hits.Add(new RaycastHit { point = ray.origin + dir * t, distance = t, collider = c });
+                    hits.Add(new RaycastHit { distance = t, collider = c });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();
