@@ -33,7 +33,6 @@ namespace OutbackHost
             Set(camControl, "m_SouthBound", 6f);
             Set(camControl, "m_WestBound", 8f);
             Set(camControl, "m_EastBound", 8f);
-            var renderCam = Obj("SniperCamera");
 
             // Assets: muzzle flash, hit effect, enemies (by name for the nav spawners, Base_Enemy for presets).
             var muzzle = new GameObject("Muzzle", typeof(AudioSource));
@@ -81,10 +80,12 @@ namespace OutbackHost
             Set(gap, "m_NormalImages", new[] { bar });
             Set(gap, "m_SlowMotionImages", new[] { slowBar });
             meter.AddComponent<Button>().onClick.AddListener(pause.PauseGame);
+            Off(meter);
 
             var menu = UI("GameMenu", hud).AddComponent<TestGameMenu>();
             var pausePanel = Off(UI("PausePanel", hud, 0, 0, 400, 300));
             var pauseButton = Button("PauseButton", hud, () => { menu.StopGame(); pausePanel.SetActive(true); }, 590, 320, 80, 60);
+            Off(pauseButton.gameObject);
             Button("Resume", pausePanel.transform, () => { pausePanel.SetActive(false); menu.StartGame(); }, 0, 60);
             Button("Restart", pausePanel.transform, menu.RestartLevel, 0, 0);
             Button("MainMenu", pausePanel.transform, menu.LoadMainMenu, 0, -60);
@@ -101,21 +102,7 @@ namespace OutbackHost
             Set(menu, "m_DefeatePanel", defeat);
             Set(menu, "m_PauseButton", pauseButton);
 
-            var sniperMode = UI("SniperMode", hud).AddComponent<TestUISniperMode>();
-            var gradient = Img("Gradient", sniperMode.transform, 0, 0, 1280, 720);
-            gradient.color = new Color(0, 0, 0, 0);
-            gradient.raycastTarget = false;
-            var sniperUI = UI("SniperUI", sniperMode.transform, 0, 0, 1280, 720);
-            var centre = UI("Centre", sniperUI.transform);
-            var buttons = new TestSniperButton[3];
-            for (int i = 0; i < 3; i++)
-                buttons[i] = SniperButton("Zone" + (i + 1), sniperUI.transform, sniperMode, centre.transform, -300 + 300 * i);
-            Set(sniperMode, "m_SniperUITransform", (RectTransform)sniperUI.transform);
-            Set(sniperMode, "m_GradientPanel", gradient);
-            Set(sniperMode, "m_buttons", buttons);
-            Set(sniperMode, "m_RenderCameraTransform", renderCam.transform);
-            Set(sniperMode, "m_HpBar", Img("TargetHP", sniperUI.transform, 0, 250, 300, 20));
-            sniperMode.m_pause = pause;
+            var sniperMode = SniperMode<TestUISniperMode, TestSniperButton>(hud, pause);
 
             var battleBar = UI("BattleBar", hud, 0, -300, 1280, 120).AddComponent<TestInventoryBattleManager>();
             Set(battleBar, "m_CharactersPanel", UI("Mates", battleBar.transform, -450, 0, 300, 120).transform);
@@ -137,11 +124,18 @@ namespace OutbackHost
             Layer(Obj("FindTarget", null, -6, 0, 6), 2, 4).gameObject.AddComponent<EnemyFindTargetTrigger>();
             Layer(Obj("AttackPoint", null, -5, 0, -2), 2, 1).gameObject.AddComponent<AttackPoint>();
 
-            // The exploding car, a fence that breaks 0.4 s after a blast, a crate that breaks at once.
+            // The car: shot through its tank it breaks, and its wreck explodes as it appears; a fence that breaks
+            // 0.4 s after a blast, a crate that breaks at once.
             var car = Obj("Car", null, -2, 0, 4);
-            Box(car, 2, false);
-            Set(car.AddComponent<ExplosionCar>(), "m_Radius", 6f);
-            Set(car.GetComponent<ExplosionCar>(), "m_MaxDamage", 8f);
+            var carHealth = car.AddComponent<TestDestroybleLevelObject>();
+            Breakable(carHealth, 2);
+            carHealth.Init(new[] { new SniperCriticalPointEditor(SniperTarget.CriticalPoint, "Tank", 2, 1, 0, 0, 0) });
+            car.AddComponent<TestEnemy>();
+            foreach (var blast in new TestExplosionBase[] { car.AddComponent<ExplosionCar>(), car.transform.Find("Broken").gameObject.AddComponent<TestExplosionBase>() })
+            {
+                Set(blast, "m_Radius", 6f);
+                Set(blast, "m_MaxDamage", 8f);
+            }
             Breakable(Obj("Fence", null, -2, 0, 6.5f).AddComponent<TestDestroybleLevelObject>(), 5);
             Breakable(Obj("Crate", null, 0, 0, 5.5f).AddComponent<DestoyableLevelObject>(), 3);
 
@@ -201,7 +195,7 @@ namespace OutbackHost
             var message = Obj("Message", events.transform).AddComponent<TestEvent_Tutorial>();
             Set(message, "m_TalkingHead", head.gameObject);
             Set(message, "m_Message", "Dingoes are coming! Hold the camp.");
-            Set(message, "m_EnableObjects", new GameObject[0]);
+            Set(message, "m_EnableObjects", new[] { pauseButton.gameObject, meter });
             var extra = message.gameObject.AddComponent<TestEvent_AdditionalEvent>();
             Set(extra, "m_Animator", headAnimator);
             Set(extra, "m_StartEventTrigger", "Talk");
@@ -222,6 +216,7 @@ namespace OutbackHost
             Set(waves, "m_DelayPoint", delayPoint);
             Set(waves, "m_WaitTimeForActivate", 1f);
             Set(waves, "m_EnabledObject", victory);
+            Set(waves, "m_Animator", arrows.AddComponent<Animator>());
             var eventController = events.AddComponent<GameEventController>();
             Set(eventController, "m_Events", new GameEvent_Base[] { message, start, walk, show, waves });
         }
@@ -235,15 +230,6 @@ namespace OutbackHost
         static GameObject Off(GameObject go)
         {
             go.SetActive(false);
-            return go;
-        }
-
-        // Takes a built object out of the scene as a prefab, registered when a path is given.
-        static GameObject Asset(GameObject go, string path = null)
-        {
-            Engine.MarkPrefab(go);
-            if (path != null)
-                Resources.Register(path, go);
             return go;
         }
 
@@ -314,10 +300,7 @@ namespace OutbackHost
             Set(health, "m_MaxHealth", 10f);
             Set(health, "m_ObjectDieEffect", Off(Obj("DieEffect", go.transform)));
             Set(health, "m_EffectPanel", effects.GetComponent<TestUIEffectPanel>());
-            var body = go.AddComponent<SniperCriticalPoint>();
-            body.NameKey = "Body";
-            body.SpeedMultiplayer = 0.2f;
-            Set(health, "m_criticalPoints", new[] { body });
+            health.Init(new[] { new SniperCriticalPointEditor(SniperTarget.BaseBody, "Body", 1, 1, 0, 0, 0.2f) });
             var shoot = Obj("ShootPoint", go.transform, 0, 1.5f, 0.5f).transform;
             var weapon = go.AddComponent<TestWeapon_Distans>();
             Set(weapon, "m_TargetType", TargetType.Enemy);
@@ -364,20 +347,10 @@ namespace OutbackHost
             Set(health, "m_ObjectDieEffect", Off(Obj("DieEffect", go.transform)));
             Set(health, "m_hitEffect", hitFx);
             Set(health, "m_EffectPanel", EffectPanel(go.transform, 0, 0).GetComponent<TestUIEffectPanel>());
-            var points = new List<SniperCriticalPoint>();
-            if (nav)
-                foreach (var p in new[] { (SniperTarget.HeadShot, "Head", 2f, 0.5f, 0f, 0f), (SniperTarget.MovementBody, "Legs", 1f, 0.8f, 0f, 0.5f), (SniperTarget.CriticalPoint, "Heart", 3f, 0.3f, 1.5f, 0f) })
-                {
-                    var point = go.AddComponent<SniperCriticalPoint>();
-                    point.SniperTarget = p.Item1;
-                    point.NameKey = p.Item2;
-                    point.DamageMultiplayer = p.Item3;
-                    point.Accuracy = p.Item4;
-                    point.EnemyDamageMultiplayer = p.Item5;
-                    point.SpeedMultiplayer = p.Item6;
-                    points.Add(point);
-                }
-            Set(health, "m_criticalPoints", points.ToArray());
+            health.Init(!nav ? new SniperCriticalPointEditor[0] : new[] {
+                new SniperCriticalPointEditor(SniperTarget.HeadShot, "Head", 2, 0.5f, 0, 0, 0),
+                new SniperCriticalPointEditor(SniperTarget.MovementBody, "Legs", 1, 0.8f, 0, 0, 0.5f),
+                new SniperCriticalPointEditor(SniperTarget.CriticalPoint, "Heart", 3, 0.3f, 0, 1.5f, 0) });
             Set(go.AddComponent<TestMeleeEnemy>(), "m_Damage", damage);
             go.AddComponent<DeathScenario_Base>();
             return go;
@@ -391,34 +364,6 @@ namespace OutbackHost
                 start.Enemies.Add(new EnemyParam { EnemyName = e.Item1, DelayTime = e.Item2 });
             Set(start, "m_Target", new Transform[0]);
             return start;
-        }
-
-        static TestSniperButton SniperButton(string name, Transform parent, TestUISniperMode mode, Transform centre, float x)
-        {
-            var go = UI(name, parent, x, 0, 240, 160);
-            go.AddComponent<Image>();
-            var button = go.AddComponent<TestSniperButton>();
-            go.AddComponent<Button>().onClick.AddListener(button.ShootEnemy);
-            Set(button, "m_UiSniperMode", mode);
-            Set(button, "m_Centr", centre);
-            float y = 60;
-            foreach (var n in new[] { "TargetName", "TargetChance", "DamageMultiplayerText" })
-            {
-                var text = Label(n, go.transform, "", 0, y -= 30, 200, 30);
-                text.gameObject.AddComponent<Outline>();
-                Set(button, "m_" + n, text);
-            }
-            foreach (var n in new[] { "PistolImage", "ChanceImage", "SpeedEffect", "DamageEffect", "DizzyEffect" })
-            {
-                var image = Img(n, go.transform, -100 + 40 * (n.Length % 5), -60, 30, 30);
-                var change = image.gameObject.AddComponent<ChangeActiveImage>();
-                Set(change, "m_ActiveSprite", Sprite(n + "_Active"));
-                Set(change, "m_NormalSprite", Sprite(n + "_Normal"));
-                Set(button, "m_" + n, change);
-            }
-            Set(button, "m_NormalFrame", Img("NormalFrame", go.transform, 0, 0, 240, 160));
-            Set(button, "m_ActiveFrame", Img("ActiveFrame", go.transform, 0, 0, 240, 160));
-            return button;
         }
 
         // The battle bar's mate entry: avatar, health, normal and active frames; a press selects the mate.

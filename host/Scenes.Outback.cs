@@ -55,7 +55,7 @@ namespace OutbackHost
             var dummy = Obj("Dummy", null, -3, 0, 14);
             var dummyHealth = dummy.AddComponent<TestHealthBase>();
             Set(dummyHealth, "m_MaxHealth", 1000f);
-            Set(dummyHealth, "m_criticalPoints", new[] { OutbackCriticalPoint(dummy, "Arm", SniperTarget.Weapon, 1, 1, 0, 2) });
+            dummyHealth.Init(new[] { new SniperCriticalPointEditor(SniperTarget.Weapon, "Arm", 1, 1, 0, 2, 0) });
             Set(dummy.AddComponent<TestMeleeEnemy>(), "m_Damage", 10f);
 
             // The routes: a curve from the enemies' start to the circle point, the circle and its attack point.
@@ -125,24 +125,10 @@ namespace OutbackHost
             Button("MainMenu", victory.transform, menu.LoadMainMenu, 0, -60);
             Set(menu, "m_VictoryPanel", victory);
 
-            // Sniper mode: a button per critical point around the centre, the target's name and HP, its camera.
-            var sniperMode = UI("SniperMode", ui, 0, 0, 1280, 720).AddComponent<UISniperMode>();
-            var gradient = UI("Gradient", sniperMode.transform, 0, 0, 1280, 720).AddComponent<Image>();
-            gradient.color = new Color(0, 0, 0, 0);
-            gradient.raycastTarget = false;
-            var frame = UI("Sniper", sniperMode.transform, 0, 0, 1000, 600);
-            var centre = UI("Centre", frame.transform);
-            var buttons = new SniperButton[3];
-            for (int i = 0; i < buttons.Length; i++)
-                buttons[i] = OutbackSniperButton("SniperButton" + i, frame.transform, sniperMode, centre.transform, -350 + 350 * i);
-            Set(sniperMode, "m_SniperUITransform", frame.transform);
-            Set(sniperMode, "m_GradientPanel", gradient);
-            Set(sniperMode, "m_buttons", buttons);
-            Set(sniperMode, "m_TargetName", Label("TargetName", frame.transform, "", 0, 250));
-            Set(sniperMode, "m_RenderCameraTransform", Obj("SniperCamera").transform);
-            Set(sniperMode, "m_HpBar", UI("TargetHP", frame.transform, 0, 210, 300, 20).AddComponent<Image>());
+            // Sniper mode, with the target's name and the player's weapon.
+            var sniperMode = SniperMode<UISniperMode, SniperButton>(ui, pause);
+            Set(sniperMode, "m_TargetName", Label("TargetName", sniperMode.transform.Find("SniperUI"), "", 0, 290));
             Set(sniperMode, "m_WeaponComponent", weapon);
-            sniperMode.m_pause = pause;
         }
 
         // A flying enemy on the approach curve, its health with a radial bar, effect icons and three critical points.
@@ -180,53 +166,11 @@ namespace OutbackHost
                 Set(effects, icon, image);
             }
             Set(health, "m_EffectPanel", effects);
-            Set(health, "m_criticalPoints", new[] {
-                OutbackCriticalPoint(enemy, "Head", SniperTarget.HeadShot, 2, 0.6f, 0, 0),
-                OutbackCriticalPoint(enemy, "Wings", SniperTarget.MovementBody, 1, 1, 0.5f, 0),
-                OutbackCriticalPoint(enemy, "Core", SniperTarget.CriticalPoint, 1.5f, 0.3f, 0, 2) });
+            health.Init(new[] {
+                new SniperCriticalPointEditor(SniperTarget.HeadShot, "Head", 2, 0.6f, 0, 0, 0),
+                new SniperCriticalPointEditor(SniperTarget.MovementBody, "Wings", 1, 1, 0, 0, 0.5f),
+                new SniperCriticalPointEditor(SniperTarget.CriticalPoint, "Core", 1.5f, 0.3f, 0, 2, 0) });
             return enemy;
-        }
-
-        static SniperCriticalPoint OutbackCriticalPoint(GameObject owner, string name, SniperTarget target, float damage, float accuracy, float speed, float enemyDamage)
-        {
-            var point = Obj(name, owner.transform).AddComponent<SniperCriticalPoint>();
-            Set(point, "m_name", name);
-            Set(point, "m_target", target);
-            Set(point, "m_damageMultiplier", damage);
-            Set(point, "m_accuracyMultiplayer", accuracy);
-            Set(point, "m_Speed", speed);
-            Set(point, "m_EnemyDamage", enemyDamage);
-            return point;
-        }
-
-        // A sniper button: its texts with outlines, icons that switch sprites, normal and active frames.
-        static SniperButton OutbackSniperButton(string name, Transform parent, UISniperMode mode, Transform centre, float x)
-        {
-            var button = Button(name, parent, null, x, 0, 300, 200);
-            var sniper = button.gameObject.AddComponent<SniperButton>();
-            button.onClick.AddListener(sniper.ShootEnemy);
-            Set(sniper, "m_UiSniperMode", mode);
-            Set(sniper, "m_Centr", centre);
-            foreach (var text in new[] { "m_TargetName", "m_TargetChance", "m_DamageMultiplayerText" })
-            {
-                var label = Label(text.Substring(2), button.transform, "", 0, 60, 280, 40);
-                label.gameObject.AddComponent<Outline>().enabled = false;
-                Set(sniper, text, label);
-            }
-            foreach (var icon in new[] { "m_PistolImage", "m_ChanceImage", "m_SpeedEffect", "m_DamageEffect", "m_DizzyEffect" })
-            {
-                var go = UI(icon.Substring(2), button.transform, 0, -60, 40, 40);
-                go.AddComponent<Image>();
-                var change = go.AddComponent<ChangeActiveImage>();
-                Set(change, "m_NormalSprite", Sprite(icon.Substring(2)));
-                Set(change, "m_ActiveSprite", Sprite(icon.Substring(2) + "_Active"));
-                Set(sniper, icon, change);
-            }
-            Set(sniper, "m_NormalFrame", UI("NormalFrame", button.transform, 0, 0, 300, 200).AddComponent<Image>());
-            var active = UI("ActiveFrame", button.transform, 0, 0, 300, 200).AddComponent<Image>();
-            active.gameObject.SetActive(false);
-            Set(sniper, "m_ActiveFrame", active);
-            return sniper;
         }
     }
 }

@@ -70,13 +70,16 @@ namespace OutbackTests
         public void EventsRunFromMessageToVictory()
         {
             using var scene = Battle();
+            Assert.True(Get<AudioSource>("Music").isPlaying);
             scene.Do("wait 1.5");
             var message = Get<Text>("TalkingHead/Message").text;
             Assert.True(message.Length > 0 && message.Length < 34);
             scene.Do("press Tap\nwait 0.1");
             Assert.Equal("Dingoes are coming! Hold the camp.", Get<Text>("TalkingHead/Message").text);
             Assert.False(Get<TestInputController>("InputController").enabled);
+            Assert.False(On("Hud/PauseButton"));
             scene.Do("press Tap\nwait 0.1");
+            Assert.True(On("Hud/PauseButton") && On("Hud/Meter"));
             Assert.True((bool)Get<Animator>("TalkingHead").Parameters["Stop"]);
             Assert.True(Get<TestInputController>("InputController").enabled);
             scene.Do("wait 3");
@@ -91,6 +94,7 @@ namespace OutbackTests
             Assert.Empty(Enemies);
             Assert.Equal("CalmMusic", Get<AudioSource>("Music").clip.name);
             Assert.True(On("Hud/VictoryPanel"));
+            Assert.True((bool)Get<Animator>("Arrows").Parameters["Stop"]);
             Assert.Equal(0f, Time.timeScale);
         }
 
@@ -178,7 +182,7 @@ namespace OutbackTests
         {
             using var scene = Battle();
             var bar = Get<Image>("Hud/Meter/Bar");
-            scene.Do("wait 4");
+            scene.Do(Start + "\nwait 4");
             var charged = bar.fillAmount;
             Assert.InRange(charged, 0.12f, 0.18f);
             scene.Do("send GameInput.Action_EnemiesCriticalDamage 1 false\nframes 1");
@@ -235,7 +239,7 @@ namespace OutbackTests
         public void GameMenuPausesAndOpensLevels()
         {
             using var scene = Battle();
-            scene.Do("press PauseButton");
+            scene.Do(Start + "\npress PauseButton");
             Assert.Equal(0f, Time.timeScale);
             scene.Do("tap escape");
             Assert.True(On("Hud/PausePanel"));
@@ -247,10 +251,10 @@ namespace OutbackTests
             scene.Do("press NextLevel\nframes 1");
             Assert.Equal(4, OutbackLevelsManager.CurrentLevel);
             Assert.Equal("Loading", SceneManager.GetActiveScene().name);
-            scene.Do("load Battle\npress PauseButton\npress Restart\nframes 1");
+            scene.Do("load Battle\n" + Start + "\npress PauseButton\npress Restart\nframes 1");
             Assert.Equal(3, OutbackLevelsManager.CurrentLevel);
             Assert.Equal(1f, Time.timeScale);
-            scene.Do("load Battle\npress PauseButton\npress Hud/PausePanel/MainMenu\nframes 1");
+            scene.Do("load Battle\n" + Start + "\npress PauseButton\npress Hud/PausePanel/MainMenu\nframes 1");
             Assert.Equal(-1, OutbackLevelsManager.CurrentLevel);
         }
 
@@ -270,13 +274,16 @@ namespace OutbackTests
             Assert.DoesNotContain(Object.FindObjectsOfType<TestEnemyInUI>(), a => a.Enemy == Enemies[0]);
         }
 
-        // J19: the car's blast hurts by distance; the crate breaks at once, the fence 0.4 s later (map objects gone, trigger, replacement).
+        // J19: the car shot through its tank breaks and its wreck explodes; the blast hurts by distance: the crate breaks
+        // at once, the fence 0.4 s later (map objects gone, trigger, replacement).
         [Fact]
-        public void CarBlastBreaksObjects()
+        public void ShotCarBlastBreaksObjects()
         {
             using var scene = Battle();
-            scene.Do("send Car Explode\nframes 1");
-            Assert.Null(Get<ExplosionCar>("Car"));
+            scene.Do(Start + "\nwait 5\n" + Click(Find("Car").transform.position) + "\npress Zone1");
+            for (int i = 0; i < 500 && !On("Car/Broken"); i++)
+                scene.Do("frames 1");
+            Assert.Throws<System.ArgumentException>(() => Find("Car/Whole"));
             scene.Do("wait 0.6");
             Assert.True(On("Crate/Broken"));
             Assert.False(On("Fence/Broken"));

@@ -160,18 +160,18 @@ namespace OutbackTests
             using var scene = new Scene("Outback");
             scene.Do("wait 9.5\nsend GameInput.Action_SelectEnemySniperMode Enemy1 Enemy1\nframes 2");
             Assert.Equal(0.1f, Time.timeScale, 3);
-            Assert.Equal("Drone", Get<Text>("Sniper/TargetName").text);
-            Assert.Equal("Head", Get<Text>("SniperButton0/TargetName").text);
-            Assert.Equal("89%", Get<Text>("SniperButton0/TargetChance").text);
-            Assert.Equal("x2", Get<Text>("SniperButton0/DamageMultiplayerText").text);
-            Assert.True(Active("SniperButton1/SpeedEffect"));
-            Assert.False(Active("SniperButton0/SpeedEffect"));
-            Assert.True(Active("SniperButton2/DizzyEffect"));
+            Assert.Equal("Drone", Get<Text>("SniperUI/TargetName").text);
+            Assert.Equal("Head", Get<Text>("Zone1/TargetName").text);
+            Assert.Equal("89%", Get<Text>("Zone1/TargetChance").text);
+            Assert.Equal("x2", Get<Text>("Zone1/DamageMultiplayerText").text);
+            Assert.True(Active("Zone2/SpeedEffect"));
+            Assert.False(Active("Zone1/SpeedEffect"));
+            Assert.True(Active("Zone3/DizzyEffect"));
             Assert.Equal(0.5f, Get<Image>("TargetHP").fillAmount, 3);
-            scene.Do("press SniperButton0\nframes 5");
-            Assert.True(Active("SniperButton0/ActiveFrame"));
+            scene.Do("press Zone1\nframes 5");
+            Assert.True(Active("Zone1/ActiveFrame"));
             scene.Do("frames 15");
-            Assert.False(Active("Sniper"));
+            Assert.False(Active("SniperUI"));
             Assert.Equal(1, Time.timeScale);
             Assert.Same(Get<HealthBase>("Enemy1"), Get<TestWeapon_Distans>("Player").CurrentTarget);
             scene.Do("wait 3");
@@ -203,10 +203,10 @@ namespace OutbackTests
             using var scene = new Scene("Outback");
             scene.Do("wait 1.2\nsend GameInput.Action_SelectEnemySniperMode Enemy1 Enemy1\nframes 2");
             Assert.Equal(0.1f, Time.timeScale, 3);
-            Assert.True(Active("Sniper"));
+            Assert.True(Active("SniperUI"));
             scene.Do("frames 20");
             Assert.Equal(1, Time.timeScale);
-            Assert.False(Active("Sniper"));
+            Assert.False(Active("SniperUI"));
         }
     }
 }
