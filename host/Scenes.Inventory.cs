@@ -53,7 +53,7 @@ namespace OutbackHost
 
             var manager = Obj("Inventory").AddComponent<InventoryManager>();
             Set(manager, "m_MainItemView", grid(UI("Store", canvas, -400, 0, 320, 400), 80, 4));
-            Set(manager, "m_CharacterItemView", grid(UI("Mate", canvas, 0, 0, 160, 240), 80, 2));
+            Set(manager, "m_CharacterItemView", grid(UI("Mate", canvas, 0, 0, 160, 160), 80, 2));
             Set(manager, "m_AllertWindow", alert);
             manager.MainCell = inventoryCell("MainCell");
             manager.CharCell = inventoryCell("CharCell");
@@ -152,8 +152,8 @@ namespace OutbackHost
             Set(battleItem, "m_SingleGraphics", battleSlot("Single", slot.transform, 60));
             Set(battleItem, "m_DoubleGraphics", battleSlot("Double", slot.transform, 120));
             Label("Count", slot.transform, "", 20, -20, 30, 20);
-            var itemsPanel = uiPrefab("ItemsPanel", 360, 60);
-            grid(itemsPanel, 60, 6);
+            var itemsPanel = uiPrefab("ItemsPanel", 240, 60);
+            grid(itemsPanel, 60, 4);
             itemsPanel.transform.localPosition = new Vector3(-100, -320, 0);
             var battleBar = bar.AddComponent<InventoryBattleManager>();
             Set(battleBar, "m_BattleItem", slot);

@@ -15,7 +15,7 @@ namespace OutbackHost
             var camera = CameraRig(0, -10, 0);
             camera.enabled = false;
             Obj("Input").AddComponent<TestInputController>();
-            Obj("Crate", null, 3, 1, 10);
+            var crate = Obj("Crate", null, 3, 1, 10);
             var chest = Obj("Chest", null, -3, 0, 10);
             chest.AddComponent<Animator>();
             chest.SetActive(false);
@@ -49,18 +49,20 @@ namespace OutbackHost
             var congrats = tutorialCanvas("Congrats", 250, 600, 100);
 
             LT_FingerMover finger = null;
-            Button("Target", canvas, () => { finger.Disable(); finger.StopStage(); }, -400, -250, 160, 60);
+            var target = Button("Target", canvas, () => { finger.Disable(); finger.StopStage(); }, -400, -250, 160, 60);
             var frame = UI("FingerFrame", canvas).AddComponent<Image>();
             frame.enabled = frame.raycastTarget = false;
             finger = frame.gameObject.AddComponent<LT_FingerMover>();
             var fingerPrefab = Prefab("Finger");
             fingerPrefab.AddComponent<Image>().raycastTarget = false;
             Set(finger, "fingerBrefab", fingerPrefab);
+            Set(finger, "m_stageObject", target.gameObject);
 
             LT_ObjectFollower_Lighting follower = null;
             follower = Button("Follower", canvas, () => { follower.StopFollowing(); follower.StopStage(); }, 0, 0, 80, 80)
                 .gameObject.AddComponent<LT_ObjectFollower_Lighting>();
             Set(follower, "canvasTransform", (RectTransform)canvas);
+            Set(follower, "m_stageObject", crate);
 
             var talkingHead = tutorialCanvas("TalkingHead", 0, Screen.width, Screen.height);
 

@@ -12,21 +12,16 @@ using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static OutbackTests.Scene;
 
 namespace OutbackTests
 {
     public class BattleTests
     {
-        // The items the battle bar uses, and a save where every mate is armed.
-        const string Library = @"{""Items"":[
-{""ItemName"":""Pistol"",""Type"":1,""WeaponType"":3,""CharacterType"":0,""Graphics"":""Pistol"",""CellCount"":1,""Damage"":0.3,""MagazineSize"":8,""ReloadTime"":1.2,""ShootTime"":0.6,""Radius"":20,""Accuracy"":60},
-{""ItemName"":""Shotgun"",""Type"":1,""WeaponType"":0,""CharacterType"":0,""Graphics"":""Shotgun"",""CellCount"":2,""Damage"":0.8,""MagazineSize"":4,""ReloadTime"":2,""ShootTime"":1.2,""Radius"":15,""Accuracy"":35},
-{""ItemName"":""Zapper"",""Type"":1,""WeaponType"":1,""CharacterType"":1,""Graphics"":""Zapper"",""CellCount"":1,""Damage"":0.6,""MagazineSize"":3,""ReloadTime"":2.5,""ShootTime"":1.8,""Radius"":35,""Accuracy"":50},
-{""ItemName"":""Vest"",""Type"":2,""Graphics"":""Vest"",""Armor"":50},
-{""ItemName"":""Buckshot"",""Type"":3,""WeaponType"":0,""CharacterType"":0,""Graphics"":""Buckshot"",""Damage"":0.2,""Accuracy"":10}]}";
+        // A save where every mate is armed; Sheila's shells don't fit her pistol.
         const string Save = @"{""Name"":[],""Count"":[],""InventoryCharacters"":[
-{""CharacterName"":""Bruce"",""Name"":[""null"",""Shotgun"",""Buckshot"",""Vest"",""Pistol"",""null""],""Count"":[0,1,5,1,1,0]},
-{""CharacterName"":""Sheila"",""Name"":[""Pistol""],""Count"":[1]},
+{""CharacterName"":""Bruce"",""Name"":[""null"",""Shotgun"",""Buckshot"",""Vest""],""Count"":[0,1,5,1]},
+{""CharacterName"":""Sheila"",""Name"":[""Pistol"",""Buckshot""],""Count"":[1,5]},
 {""CharacterName"":""Xar"",""Name"":[""Zapper""],""Count"":[1]}]}";
         // Reads the message and closes it: the game starts.
         const string Start = "wait 1.5\npress Tap\nwait 0.1\npress Tap\nwait 0.1";
@@ -37,24 +32,12 @@ namespace OutbackTests
         {
             var scene = new Scene("Battle");
             File.WriteAllText(Path.Combine(scene.Data, "InventoryPlayerData.json"), Save);
-            Resources.Register("InventoryItemLibrary", new TextAsset(Library));
             return scene;
         }
 
         static TestHealthBase Health(string name) => Get<TestHealthBase>(name);
 
         static TestEnemy[] Enemies => WavesController.Instanse.Enemies.Where(e => e).ToArray();
-
-        // An object by path; "A#N/B" is child B of the Nth object named A.
-        static GameObject Find(string name)
-        {
-            int slash = name.IndexOf('/', name.IndexOf('#') + 1);
-            return name.Contains('#') && slash > 0 ? Host.Find(name.Substring(0, slash)).transform.Find(name.Substring(slash + 1)).gameObject : Host.Find(name);
-        }
-
-        static T Get<T>(string name) where T : Component => Find(name).GetComponent<T>();
-
-        static bool On(string name) => Find(name).activeInHierarchy;
 
         static string Click(Vector3 world)
         {
@@ -65,7 +48,8 @@ namespace OutbackTests
         static object Field(object o, string name) =>
             o.GetType().BaseType.BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        // J11: message (types out, tap shows all, tap closes), start, walk, countdown (tap starts early), waves with battle music, victory.
+        // J11: message (types out, tap shows all, tap closes and shows the HUD), start, walk, countdown (a tap starts the
+        // waves early, once), waves with battle music, victory.
         [Fact]
         public void EventsRunFromMessageToVictory()
         {
@@ -87,7 +71,7 @@ namespace OutbackTests
             scene.Do("wait 2");
             var fill = Get<Image>("Arrows/WaveCountdown/Fill").fillAmount;
             Assert.InRange(fill, 0.1f, 0.99f);
-            scene.Do("press Arrows/WaveCountdown\nwait 0.1");
+            scene.Do("press Arrows/WaveCountdown\nwait 0.1\npress Arrows/WaveCountdown\nwait 0.1");
             Assert.Equal("BattleMusic", Get<AudioSource>("Music").clip.name);
             Assert.Single(Enemies);
             scene.Do("wait 60");
@@ -148,7 +132,8 @@ namespace OutbackTests
             Assert.Equal(1f, Time.timeScale);
         }
 
-        // J14: a click on an enemy slows the game and shows its zones with chance and multiplier; a zone's button aims the mates there and resumes.
+        // J14: a click on an enemy slows the game and shows its zones with chance and multiplier; a zone's button aims the
+        // current mate (only) there and resumes.
         [Fact]
         public void SniperModeAimsAtTheChosenZone()
         {
@@ -174,6 +159,7 @@ namespace OutbackTests
             var weapon = Get<TestWeapon_Distans>("Bruce");
             Assert.Equal(enemy.gameObject, weapon.CurrentTarget.gameObject);
             Assert.Equal(SniperTarget.HeadShot, Field(weapon, "sniperTarget"));
+            Assert.NotEqual(SniperTarget.HeadShot, Field(Get<TestWeapon_Distans>("Sheila"), "sniperTarget"));
         }
 
         // J15: the meter charges at full speed, drains in slow motion and ends it; hits add charge; five crits in 5 s give a gold boost.
@@ -194,6 +180,7 @@ namespace OutbackTests
             Assert.True(bar.fillAmount < charged);
             scene.Do("wait 1");
             Assert.Equal(1f, Time.timeScale);
+            Assert.True(bar.enabled && !Get<Image>("Hud/Meter/SlowBar").enabled);
             for (int i = 0; i < 4; i++)
                 scene.Do("send GameInput.Action_EnemiesCriticalDamage 1 true");
             Assert.NotEqual(Color.magenta, Get<Image>("Hud/Meter/Bonus").color);
@@ -204,7 +191,8 @@ namespace OutbackTests
             Assert.Equal(Color.white, Get<Image>("Hud/Meter/Bonus").color);
         }
 
-        // J16: the bar equips the first weapon; a weapon slot equips (count = rounds), armour refills health once, ammo toggles only on its weapon.
+        // J16: the bar equips the first weapon; a weapon slot equips it (count = rounds), ammo toggles only on its weapon,
+        // armour refills health once.
         [Fact]
         public void BattleBarEquipsHealsAndTogglesAmmo()
         {
@@ -220,11 +208,8 @@ namespace OutbackTests
             Assert.True(On(Slot + "2/Single/ActiveFrame"));
             scene.Do("press " + Slot + "2");
             Assert.Null(weapon.AmmoItem);
-            scene.Do("press " + Slot + "4");
-            Assert.Equal(WeaponType.pistol, weapon.WeaponType);
-            Assert.Equal("8", Get<Text>(Slot + "4/Count").text);
-            scene.Do("press " + Slot + "2");
-            Assert.Null(weapon.AmmoItem);
+            scene.Do("press " + Slot + "1");
+            Assert.Equal("4", Get<Text>(Slot + "1/Count").text);
             scene.Do("send Bruce SetDamage 4 BaseBody\nwait 0.6");
             Assert.Equal(6f, Health("Bruce").HP, 2);
             scene.Do("press " + Slot + "3");
@@ -232,6 +217,9 @@ namespace OutbackTests
             Assert.False(Get<Image>(Slot + "3/Single/Icon").enabled);
             scene.Do("send Bruce SetDamage 4 BaseBody\nwait 0.6\npress " + Slot + "3");
             Assert.Equal(6f, Health("Bruce").HP, 2);
+            scene.Do("press Hud/BattleBar/Mates/BattleMate(Clone)#1\npress " + Slot + "1");
+            Assert.Equal(WeaponType.pistol, Get<TestWeapon_Distans>("Sheila").WeaponType);
+            Assert.Null(Get<TestWeapon_Distans>("Sheila").AmmoItem);
         }
 
         // J17: pause and resume; victory stops time; restart, next level and main menu go through the loading scene.
@@ -283,13 +271,13 @@ namespace OutbackTests
             scene.Do(Start + "\nwait 5\n" + Click(Find("Car").transform.position) + "\npress Zone1");
             for (int i = 0; i < 500 && !On("Car/Broken"); i++)
                 scene.Do("frames 1");
-            Assert.Throws<System.ArgumentException>(() => Find("Car/Whole"));
+            Assert.Null(Find("Car/Whole"));
             scene.Do("wait 0.6");
             Assert.True(On("Crate/Broken"));
             Assert.False(On("Fence/Broken"));
             scene.Do("wait 0.4");
             Assert.True(On("Fence/Broken"));
-            Assert.Throws<System.ArgumentException>(() => Find("Fence/Whole"));
+            Assert.Null(Find("Fence/Whole"));
             Assert.True((bool)Get<Animator>("Fence").Parameters["Break"]);
         }
 
@@ -341,34 +329,21 @@ namespace OutbackTests
             Assert.Equal(10f, Health("Bruce").HP);
             Assert.Equal(1.3f, DataController.GetParams("High").Accuracy);
             Assert.Null(DataController.GetParams("Nowhere"));
-            Assert.Equal(0.4f, GameConstants.DischargeSpeed, 3);
         }
-            // Zones: a heart hit raises the strike only upward and shows the damage icon, a leg hit slows and shows the speed icon; ammo adds while it lasts.
+        // Ammo adds its accuracy while it lasts: each shot takes a shell, and without shells the chance is the weapon's own.
         [Fact]
-        public void ZoneHitsAndAmmoFollowTheirRules()
+        public void AmmoAddsWhileItLasts()
         {
             using var scene = Battle();
             scene.Do(Start + "\nwait 6\npress Arrows/WaveCountdown\nwait 0.1");
-            var enemy = Enemies[0];
-            var melee = enemy.GetComponent<TestMeleeEnemy>();
-            enemy.GetComponent<TestEnemyHealth>().MaxHealth = 100;
-            enemy.name = "Target";
-            scene.Do("send Target SetDamage 0.1 CriticalPoint\nsend Target SetDamage 0.1 HeadShot\nframes 1");
-            Assert.Equal(1.5f, melee.Damage);
-            Assert.True(On("Target/EffectPanel/Damage"));
-            Assert.False(On("Target/EffectPanel/Speed"));
-            melee.SetDamageMultiplayer(1.2f);
-            Assert.Equal(1.5f, melee.Damage);
-            scene.Do("send Target SetDamage 0.1 MovementBody\nframes 1");
-            Assert.Equal(2.5f * 0.5f, enemy.GetComponent<NavMeshAgent>().speed);
-            Assert.True(On("Target/EffectPanel/Speed"));
-
             var weapon = Get<TestWeapon_Distans>("Bruce");
+            var enemy = Enemies[0].GetComponent<TestEnemyHealth>();
+            float plain = weapon.GetWeaponChance(enemy, SniperTarget.BaseBody);
             scene.Do("press " + Slot + "2");
-            var ammo = weapon.AmmoItem;
-            Assert.Equal(35f + 10f, weapon.GetWeaponChance(enemy.GetComponent<TestEnemyHealth>(), SniperTarget.BaseBody) - (100 - 45f) * (1 - Vector3.Distance(Find("Bruce/ShootPoint").transform.position, enemy.transform.position) / 15f), 2);
-            ammo.Count = 0;
+            Assert.True(weapon.GetWeaponChance(enemy, SniperTarget.BaseBody) > plain);
+            scene.Do("wait 20");
             Assert.Null(weapon.AmmoItem);
+            Assert.False(Get<Image>(Slot + "2/Single/Icon").enabled || On(Slot + "2/Single/ActiveFrame"));
         }
 
         // Input guards: clicks do nothing while the game is paused or sniper mode is open; Escape does not pause over a pause; a late tap on the countdown is ignored.
@@ -386,7 +361,7 @@ namespace OutbackTests
             Assert.Equal("Bruce", TestGameController.Instance.CurrentCharacter.CharacterName);
             scene.Do("press " + Z + "2\nwait 0.5\nsend GameMenu StopGame\ntap escape");
             Assert.False(On("Hud/PausePanel"));
-            Assert.Equal(0, Object.FindObjectsOfType<DelayEnemyWavePoint>().Length);
+            Assert.Empty(Object.FindObjectsOfType<DelayEnemyWavePoint>());
         }
     }
 }

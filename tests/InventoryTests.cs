@@ -48,14 +48,14 @@ namespace OutbackTests
         {
             using var scene = open();
             Assert.Equal(",Shotgun 1,Buckshot 10,Idol 1,Pistol 3,Vest 2,Zapper 1", cells("Store"));
-            Assert.Equal(",Shotgun 1,Buckshot 5,Vest 1", cells("Mate", 6));
+            Assert.Equal(",Shotgun 1,Buckshot 5,Vest 1", cells("Mate", 4));
             Assert.Equal("Cell 1", Scene.Get<Cell>("Canvas/Store/Cell 0").NextCell.name);
             Assert.False(Host.Find("Canvas/Mate/Cell 0/Single").activeSelf);
             File.WriteAllText(Path.Combine(scene.Data, "InventoryPlayerData.json"),
-                "{\"Name\":[\"Idol\"],\"Count\":[1],\"InventoryCharacters\":[{\"CharacterName\":\"Xar\",\"Name\":[\"Zapper\",\"null\",\"null\",\"null\",\"null\",\"null\"],\"Count\":[1,0,0,0,0,0]}]}");
+                "{\"Name\":[\"Idol\"],\"Count\":[1],\"InventoryCharacters\":[{\"CharacterName\":\"Xar\",\"Name\":[\"Zapper\",\"null\",\"null\",\"null\"],\"Count\":[1,0,0,0]}]}");
             scene.Do("load Inventory\nwait 0.1");
             Assert.Equal("Idol 1", cells("Store"));
-            Assert.Equal("Zapper 1", cells("Mate", 6));
+            Assert.Equal("Zapper 1", cells("Mate", 4));
         }
 
         // J5: a held drag of a stack of 3 pistols onto a mate leaves 1 on the mate and 2 in the store, saved
@@ -65,11 +65,11 @@ namespace OutbackTests
         {
             using var scene = open();
             scene.Do("press Avatar(Clone)#1\ndrag " + Pistols + " \"Canvas/Mate/Cell 0\"");
-            Assert.Equal("Pistol 1", cells("Mate", 6));
+            Assert.Equal("Pistol 1", cells("Mate", 4));
             Assert.Equal(",Shotgun 1,Buckshot 10,Idol 1,Pistol 2,Vest 2,Zapper 1", cells("Store"));
             Assert.Equal("Shotgun 1,Zapper 1,Vest 2,Buckshot 10,Idol 1,Pistol 2 | ,Shotgun 1,Buckshot 5,Vest 1 | Pistol 1 | ", saved(scene));
             scene.Do("load Inventory\nwait 0.1\npress Avatar(Clone)#1");
-            Assert.Equal("Pistol 1", cells("Mate", 6));
+            Assert.Equal("Pistol 1", cells("Mate", 4));
             Assert.Equal("Pistol 2", cells("Store").Split(',')[4]);
         }
 
@@ -79,17 +79,17 @@ namespace OutbackTests
         public void RefusesOtherHandsWeaponsAndMergesSameItems()
         {
             using var scene = open();
-            scene.Do("drag \"Canvas/Store/Cell 6/SingleItem(Clone)\" \"Canvas/Mate/Cell 4\"");
+            scene.Do("drag \"Canvas/Store/Cell 6/SingleItem(Clone)\" \"Canvas/Mate/Cell 0\"");
             Assert.Equal("This weapon is only for three-fingered.", text("Canvas/Alert/Panel/Text"));
             Assert.Equal("Zapper 1", cells("Store").Split(',')[6]);
-            scene.Do("press Canvas/Alert/Panel/OK\npress Avatar(Clone)#2\ndrag " + Pistols + " \"Canvas/Mate/Cell 4\"");
+            scene.Do("press Canvas/Alert/Panel/OK\npress Avatar(Clone)#2\ndrag " + Pistols + " \"Canvas/Mate/Cell 0\"");
             Assert.Equal("This weapon is only for five-fingered.", text("Canvas/Alert/Panel/Text"));
-            Assert.Equal("", cells("Mate", 6));
-            scene.Do("press Avatar(Clone)#0\ndrag \"Canvas/Store/Cell 1/DoubleItem(Clone)\" \"Canvas/Mate/Cell 4\"");
-            Assert.Equal(",Shotgun 1,Buckshot 5,Vest 1", cells("Mate", 6));
+            Assert.Equal("", cells("Mate", 4));
+            scene.Do("press Avatar(Clone)#0\ndrag \"Canvas/Store/Cell 1/DoubleItem(Clone)\" \"Canvas/Mate/Cell 2\"");
+            Assert.Equal(",Shotgun 1,Buckshot 5,Vest 1", cells("Mate", 4));
             Assert.Equal("Shotgun 1", cells("Store").Split(',')[1]);
-            scene.Do("drag \"Canvas/Store/Cell 2/SingleItem(Clone)\" \"Canvas/Mate/Cell 5\"");
-            Assert.Equal(",Shotgun 1,Buckshot 15,Vest 1", cells("Mate", 6));
+            scene.Do("drag \"Canvas/Store/Cell 2/SingleItem(Clone)\" \"Canvas/Mate/Cell 3\"");
+            Assert.Equal(",Shotgun 1,Buckshot 15,Vest 1", cells("Mate", 4));
             Assert.DoesNotContain("Buckshot", cells("Store"));
             Assert.False(Host.Find("ItemDescriptionCanvas(Clone)").activeSelf);
             scene.Do("hold \"Canvas/Store/Cell 3/SingleItem(Clone)\" 0.2");
@@ -103,10 +103,10 @@ namespace OutbackTests
         {
             using var scene = open();
             scene.Do("press Avatar(Clone)#1\ndrag \"Canvas/Store/Cell 1/DoubleItem(Clone)\" \"Canvas/Mate/Cell 2\"");
-            Assert.Equal(",,,Shotgun 1", cells("Mate", 6));
-            Assert.Equal(new Vector3(640, 360, 0), Host.Find("Canvas/Mate/Cell 3/DoubleItem(Clone)").transform.position);
+            Assert.Equal(",,,Shotgun 1", cells("Mate", 4));
+            Assert.Equal(new Vector3(640, 320, 0), Host.Find("Canvas/Mate/Cell 3/DoubleItem(Clone)").transform.position);
             scene.Do("drag \"Canvas/Mate/Cell 3/DoubleItem(Clone)\" Canvas/Weapons");
-            Assert.Equal("", cells("Mate", 6));
+            Assert.Equal("", cells("Mate", 4));
             Assert.Equal(",Shotgun 1,Buckshot 10,Idol 1,Pistol 3,Vest 2,Zapper 1", cells("Store"));
             scene.Do("touch 280 440\nwait 0.5\ntouch 5 5\nuntouch\npress Weapons");
             Assert.Equal(",Shotgun 1,Pistol 3,Zapper 1", cells("Store"));
@@ -148,7 +148,7 @@ namespace OutbackTests
             Assert.Equal("1", text("SplitCanvas(Clone)/SplitPanel/Count"));
             scene.Do("press SplitCanvas(Clone)/SplitPanel/Plus\npress SplitCanvas(Clone)/SplitPanel/Plus\ntouch 5 5\nuntouch");
             Assert.False(Host.Find("SplitCanvas(Clone)").activeSelf);
-            Assert.Equal(",Buckshot 3", cells("Mate", 6));
+            Assert.Equal(",Buckshot 3", cells("Mate", 4));
             Assert.Equal("Buckshot 7", cells("Store").Split(',')[2]);
             Assert.Contains("| ,Buckshot 3 |", saved(scene));
         }
@@ -167,7 +167,7 @@ namespace OutbackTests
             Assert.Equal(",Shotgun 1,Buckshot 10,Idol 1,Pistol 3,Vest 2,Zapper 1", cells("Store"));
             Assert.Equal("GUI_Avatar_Xar", Scene.Get<Image>("Avatar(Clone)#2").sprite.name);
             scene.Do("press Avatar(Clone)#2");
-            Assert.Equal("", cells("Mate", 6));
+            Assert.Equal("", cells("Mate", 4));
             Assert.Equal("Xar", text("Canvas/Profile/Name"));
             Assert.Equal("A three-fingered stranger from the sky.", text("Canvas/Profile/Description"));
         }
@@ -197,13 +197,13 @@ namespace OutbackTests
             var panels = Object.FindObjectsOfType<InventoryBattleItem>().Select(i => i.transform.parent).Distinct().ToList();
             Assert.Single(panels);
             var slots = panels[0].GetComponentsInChildren<InventoryBattleItem>();
-            Assert.Equal(6, slots.Length);
+            Assert.Equal(4, slots.Length);
             Assert.False(slots[0].transform.Find("Single").gameObject.activeSelf);
             Assert.Equal("Shotgun_small", slots[1].transform.Find("Double/Icon").GetComponent<Image>().sprite.name);
             Assert.Equal("5", slots[2].GetComponentInChildren<Text>().text);
-            Assert.False(slots[5].transform.Find("Single/Icon").GetComponent<Image>().enabled);
             scene.Do("press BattleCharacter(Clone)#1");
             Assert.False(panels[0].gameObject.activeSelf);
+            Assert.All(Object.FindObjectsOfType<InventoryBattleItem>(), i => Assert.False(i.transform.Find("Single/Icon").GetComponent<Image>().enabled));
             scene.Do("press BattleCharacter(Clone)#0\nsend BattleItem(Clone)#2 Active");
             Assert.True(slots[2].transform.Find("Single/Active").gameObject.activeSelf);
             Assert.False(slots[2].transform.Find("Single/Normal").gameObject.activeSelf);

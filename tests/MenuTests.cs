@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static OutbackTests.Scene;
 
 namespace OutbackTests
 {
@@ -15,7 +16,7 @@ namespace OutbackTests
         public void TitleTypesOutThenSettingsAndGreenWork()
         {
             using var scene = new Scene("Title");
-            var text = Scene.Get<Text>("Canvas/Text");
+            var text = Get<Text>("Canvas/Text");
             scene.Do("press Green\nwait 1");
             Assert.Equal("Title", Active);
             Assert.StartsWith("OUTBACK", text.text);
@@ -33,7 +34,7 @@ namespace OutbackTests
         public void TitleStatesPickTheirActions()
         {
             using var scene = new Scene("Title");
-            var text = Scene.Get<Text>("Canvas/Text");
+            var text = Get<Text>("Canvas/Text");
             scene.Do("wait 4\npress Settings\nwait 4\npress Yellow");
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             scene.Do("press Green\npress Settings\nframes 1");
@@ -43,7 +44,7 @@ namespace OutbackTests
             scene.Do("press About\nwait 6");
             Assert.StartsWith("ABOUT", text.text);
             scene.Do("press Back\nwait 4\npress Yellow");
-            Assert.True(Scene.Get<AudioSource>("FirstScreen").isPlaying);
+            Assert.True(Get<AudioSource>("FirstScreen").isPlaying);
             scene.Do("press Green\nframes 1");
             Assert.Equal("MainMenu", Active);
 
@@ -57,14 +58,14 @@ namespace OutbackTests
         public void MainMenuDescribesAndPlaysALevel()
         {
             using var scene = new Scene("MainMenu");
-            Assert.False(Obj("Exit").activeSelf);
+            Assert.False(On("Exit"));
             scene.Do("press Battle");
-            Assert.Equal("Battle", Scene.Get<Text>("Canvas/Description/Title").text);
-            Assert.Contains("enemy waves", Scene.Get<Text>("Canvas/Description/Text").text);
-            Assert.False(Obj("Canvas/Outback").activeSelf);
+            Assert.Equal("Battle", Get<Text>("Canvas/Description/Title").text);
+            Assert.Contains("enemy waves", Get<Text>("Canvas/Description/Text").text);
+            Assert.False(On("Canvas/Outback"));
             scene.Do("press Back");
-            Assert.True(Obj("Canvas/Outback").activeSelf);
-            Assert.False(Obj("Description").activeSelf);
+            Assert.True(On("Canvas/Outback"));
+            Assert.False(On("Description"));
             scene.Do("press Battle\npress Play\nwait 0.9");
             Assert.Equal("MainMenu", Active);
             scene.Do("wait 0.1\nframes 1");
@@ -85,11 +86,11 @@ namespace OutbackTests
             try
             {
                 scene.Do("load MainMenu");
-                Assert.True(Obj("Exit").activeSelf);
+                Assert.True(On("Exit"));
                 scene.Do("press Outback");
-                Assert.False(Obj("Exit").activeSelf);
+                Assert.False(On("Exit"));
                 scene.Do("press Back");
-                Assert.True(Obj("Exit").activeSelf);
+                Assert.True(On("Exit"));
             }
             finally
             {
@@ -110,7 +111,5 @@ namespace OutbackTests
             scene.Do("wait 0.1");
             Assert.Equal("MainMenu", Active);
         }
-
-        static GameObject Obj(string name) => OutbackHost.Host.Find(name);
     }
 }

@@ -6,6 +6,7 @@ using OutbackHost;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static OutbackTests.Scene;
 
 namespace OutbackTests
 {
@@ -15,17 +16,6 @@ namespace OutbackTests
     public class OutbackTests
     {
         static float HP(string name) => Get<HealthBase>(name).HP;
-
-        // An object by its path below a uniquely named one.
-        static GameObject Find(string path)
-        {
-            int slash = path.IndexOf('/');
-            return slash < 0 ? Host.Find(path) : Host.Find(path.Substring(0, slash)).transform.Find(path.Substring(slash + 1)).gameObject;
-        }
-
-        static bool Active(string path) => Find(path).activeInHierarchy;
-
-        static T Get<T>(string path) where T : Component => Find(path).GetComponent<T>();
 
         // J22: damage through critical points slides HP over 0.5 s onto a slider or a radial fill; heal is capped; death.
         [Fact]
@@ -49,12 +39,12 @@ namespace OutbackTests
             Assert.Equal(0.5f, fill.fillAmount, 3);
             Assert.Equal(2 / 3f, fill.color.g, 3);
             Assert.Equal(50, HP("Enemy2"));
-            Assert.True(Active("Enemy2/Effects/SpeedEffect"));
-            Assert.False(Active("Enemy2/Effects/DamageEffect"));
+            Assert.True(On("Enemy2/Effects/SpeedEffect"));
+            Assert.False(On("Enemy2/Effects/DamageEffect"));
             Assert.Equal(20, Get<TestMeleeEnemy>("Dummy").Damage);
 
             scene.Do("send Enemy1 SetDamage 40 CriticalPoint\nwait 0.6");
-            Assert.True(Active("Enemy1/Explosion"));
+            Assert.True(On("Enemy1/Explosion"));
             Assert.Null(Get<HealthBase>("Enemy1"));
             Assert.Throws<ArgumentException>(() => Host.Find("Enemy1HP"));
             Assert.Null(Find("Enemy1").transform.parent);
@@ -68,12 +58,12 @@ namespace OutbackTests
             scene.Do("wait 9.5\nsend GameInput.Action_SelectEnemy Enemy1 Enemy1 HeadShot\nframes 2");
             var weapon = Get<TestWeapon_Distans>("Player");
             Assert.Same(Get<HealthBase>("Enemy1"), weapon.CurrentTarget);
-            Assert.True(Active("Enemy1/TargetMark"));
+            Assert.True(On("Enemy1/TargetMark"));
             scene.Do("wait 1.2");
             Assert.Equal(3, Host.Find("ShootPoint").transform.childCount);
             Assert.True((float)Get<Animator>("Player").Parameters["RotateY"] > 0.05f);
             scene.Do("wait 3");
-            Assert.True(Active("Enemy1/Explosion"));
+            Assert.True(On("Enemy1/Explosion"));
             Assert.Null(weapon.CurrentTarget);
         }
 
@@ -89,15 +79,15 @@ namespace OutbackTests
             try
             {
                 scene.Do("wait 0.9");
-                Assert.False(Active("Enemy1"));
+                Assert.False(On("Enemy1"));
                 scene.Do("wait 0.2");
-                Assert.True(Active("Enemy1"));
+                Assert.True(On("Enemy1"));
                 Assert.Equal(1f, Get<Animator>("Enemy1").Parameters["Speed"]);
                 Assert.Contains(Get<EnemyBase>("Enemy1"), EnemiesInfo.Enemies);
-                Assert.False(Active("Enemy2"));
+                Assert.False(On("Enemy2"));
                 Assert.Equal(0, announced);
                 scene.Do("wait 3");
-                Assert.True(Active("Enemy2"));
+                Assert.True(On("Enemy2"));
                 Assert.Equal(1, announced);
             }
             finally
@@ -164,18 +154,18 @@ namespace OutbackTests
             Assert.Equal("Head", Get<Text>("Zone1/TargetName").text);
             Assert.Equal("89%", Get<Text>("Zone1/TargetChance").text);
             Assert.Equal("x2", Get<Text>("Zone1/DamageMultiplayerText").text);
-            Assert.True(Active("Zone2/SpeedEffect"));
-            Assert.False(Active("Zone1/SpeedEffect"));
-            Assert.True(Active("Zone3/DizzyEffect"));
+            Assert.True(On("Zone2/SpeedEffect"));
+            Assert.False(On("Zone1/SpeedEffect"));
+            Assert.True(On("Zone3/DizzyEffect"));
             Assert.Equal(0.5f, Get<Image>("TargetHP").fillAmount, 3);
             scene.Do("press Zone1\nframes 5");
-            Assert.True(Active("Zone1/ActiveFrame"));
+            Assert.True(On("Zone1/ActiveFrame"));
             scene.Do("frames 15");
-            Assert.False(Active("SniperUI"));
+            Assert.False(On("SniperUI"));
             Assert.Equal(1, Time.timeScale);
             Assert.Same(Get<HealthBase>("Enemy1"), Get<TestWeapon_Distans>("Player").CurrentTarget);
             scene.Do("wait 3");
-            Assert.True(Active("Enemy1/Explosion"));
+            Assert.True(On("Enemy1/Explosion"));
 
             scene.Do("send GameUIManager.Action_GUI playerHealth 0 0.5\nsend GameUIManager.Action_GUI weaponMagazine 0 3\nsend GameUIManager.Action_GUI playerHealth 1 0.2");
             Assert.Equal(0.5f, Get<Slider>("HealthBar").value);
@@ -183,14 +173,14 @@ namespace OutbackTests
 
             scene.Do("send GameInput.Action_EscapeGame");
             Assert.Equal(0, Time.timeScale);
-            Assert.True(Active("PausePanel"));
+            Assert.True(On("PausePanel"));
             scene.Do("press Resume");
             Assert.Equal(1, Time.timeScale);
-            Assert.False(Active("PausePanel"));
+            Assert.False(On("PausePanel"));
 
             scene.Do("wait 30");
             Assert.Null(Get<PlayerCharacterBase>("Player"));
-            Assert.True(Active("DefeatPanel"));
+            Assert.True(On("DefeatPanel"));
             Assert.Equal(0, Time.timeScale);
             Assert.Contains("scene: Loading", scene.Do("press Canvas/GameMenu/DefeatPanel/MainMenu\nframes 1"));
             Assert.Equal(-1, OutbackLevelsManager.CurrentLevel);
@@ -203,10 +193,10 @@ namespace OutbackTests
             using var scene = new Scene("Outback");
             scene.Do("wait 1.2\nsend GameInput.Action_SelectEnemySniperMode Enemy1 Enemy1\nframes 2");
             Assert.Equal(0.1f, Time.timeScale, 3);
-            Assert.True(Active("SniperUI"));
+            Assert.True(On("SniperUI"));
             scene.Do("frames 20");
             Assert.Equal(1, Time.timeScale);
-            Assert.False(Active("SniperUI"));
+            Assert.False(On("SniperUI"));
         }
     }
 }

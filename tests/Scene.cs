@@ -33,9 +33,24 @@ namespace OutbackTests
             return m_out.ToString();
         }
 
-        public static T Get<T>(string name) where T : Component
+        // An object by its name, or by its path below a uniquely named one ("A/B") or below the Nth of several
+        // ("A#N/B"); null when that child is not there.
+        public static GameObject Find(string path)
         {
-            return Host.Find(name).GetComponent<T>();
+            int slash = path.IndexOf('/', path.IndexOf('#') + 1);
+            if (slash < 0)
+                return Host.Find(path);
+            return Host.Find(path.Substring(0, slash)).transform.Find(path.Substring(slash + 1))?.gameObject;
+        }
+
+        public static T Get<T>(string path) where T : Component
+        {
+            return Find(path).GetComponent<T>();
+        }
+
+        public static bool On(string path)
+        {
+            return Find(path).activeInHierarchy;
         }
 
         public void Dispose()

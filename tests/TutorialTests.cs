@@ -42,13 +42,13 @@ namespace OutbackTests
             Assert.True(Host.Find("Chest").activeSelf);
             Assert.True(triggered("Chest", "Open"));
 
-            scene.Do("send FingerFrame MoveTo Target true true\nwait 3");
+            scene.Do("wait 3");
             var target = Host.Find("Target").transform.position;
             Assert.Equal(target, Host.Find("FingerFrame").transform.position);
             Assert.True(Vector3.Distance(target, Host.Find("Finger(Clone)").transform.position) < 1);
             Assert.DoesNotContain("FingerFrame", scene.Do("click 240 110\nshow"));
 
-            scene.Do("send Follower StartFollowTransform Crate\nwait 1");
+            scene.Do("wait 1");
             var follower = Host.Find("Follower").transform.position;
             Assert.True(((Vector2)Camera.main.WorldToScreenPoint(Host.Find("Crate").transform.position) - (Vector2)follower).magnitude < 0.5f);
             Assert.Contains("Tutorial Controller", scene.Do($"click {(int)follower.x} {(int)follower.y}\nwait 1.9\nshow"));

@@ -25,6 +25,11 @@ namespace TorsaTra
             centerOfScreen = new Vector3(Screen.width/2, Screen.height/2, 0);
         }
 
+        public override void StartStage()
+        {
+            MoveTo(m_stageObject.transform, true, true);
+        }
+
         public void MoveTo(Transform m_targetTransf, bool m_isBlinker, bool m_fingerPointer)
         {
             // Shows an earlier finger again. A call with the pointer flag still makes a new

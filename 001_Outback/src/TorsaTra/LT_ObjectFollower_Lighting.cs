@@ -35,6 +35,11 @@ namespace TorsaTra
             yMin = -h * 0.5f;
         }
 
+        public override void StartStage()
+        {
+            StartFollowTransform(m_stageObject.transform);
+        }
+
         public void StartFollowTransform(Transform tr)
         {
             Image[] img = GetComponentsInChildren<Image>();

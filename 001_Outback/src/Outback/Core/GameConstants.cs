@@ -7,7 +7,7 @@ namespace Outback.Core
         public const float InventoryDelayDragTime = 0.3f;
         // Cells are linked in pairs, so both counts are even.
         public const int InventoryMainCapasity = 20;
-        public const int InventoryCharacterCapasity = 6;
+        public const int InventoryCharacterCapasity = 4;
 
         // Slow-motion meter: charge and discharge per second at full speed and in slow motion,
         // and the charge a critical hit adds, as fractions of the full meter.

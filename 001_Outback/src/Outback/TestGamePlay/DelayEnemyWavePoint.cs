@@ -31,6 +31,7 @@ namespace Outback.TestGamePlay
             if (coroutine != null)
             {
                 StopAllCoroutines();
+                coroutine = null;
                 Event.StartWaves();
                 GetComponent<Animator>().SetTrigger("Disable");
                 Destroy(gameObject, 1f);

@@ -51,7 +51,10 @@ namespace Outback.TestGamePlay
                 // Enemies are counted in the wave list only once they are active.
                 WavesController.Instanse.Enemies.Add(testEnemies[index]);
                 // Each enemy takes the next path that touches this point.
-                if (paths.Count > 0) testEnemies[index].GetComponent<splineMove>().SetPath(paths[pathIndex++]);
+                if (paths.Count > 0)
+                {
+                    testEnemies[index].GetComponent<splineMove>().SetPath(paths[pathIndex++]);
+                }
 
                 index++;
 

@@ -61,7 +61,9 @@ namespace Outback.TestGamePlay
                 }
 
                 if (paths.Count > 0)
+                {
                     enemy.GetComponent<splineMove>().SetPath(paths[pathIndex]);
+                }
             }
         }
 

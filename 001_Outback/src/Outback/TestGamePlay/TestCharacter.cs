@@ -5,7 +5,7 @@ namespace Outback.TestGamePlay
 {
     /// <summary>
     /// A mate in the battle: registers with the game controller and aims its weapon at the enemy
-    /// chosen in sniper mode or from the target list.
+    /// chosen in sniper mode (the current mate) or from the target list (every mate).
     /// </summary>
     public class TestCharacter : PlayerCharacterBase
     {
@@ -51,8 +51,16 @@ namespace Outback.TestGamePlay
             TestGameInput.Action_SelectEnemy -= selectEnemy;
         }
 
+        /// <summary>
+        /// A selection that names its enemy (sniper mode) is the current character's alone; one
+        /// without (the target list) aims every mate.
+        /// </summary>
         private void selectEnemy(TestHealthBase health, TestEnemy enemy, SniperTarget target)
         {
+            if (enemy && this != TestGameController.Instance.CurrentCharacter)
+            {
+                return;
+            }
             weapon.CurrentTarget = health;
             weapon.currentSniperTarget = target;
             currentTarget = health.gameObject;
