@@ -49,6 +49,7 @@ namespace OutbackTests
             using var scene = open();
             Assert.Equal(",Shotgun 1,Buckshot 10,Idol 1,Pistol 3,Vest 2,Zapper 1", cells("Store"));
             Assert.Equal(",Shotgun 1,Buckshot 5,Vest 1", cells("Mate", 4));
+            Assert.Equal(4, Host.Find("Canvas/Mate").transform.childCount);
             Assert.Equal("Cell 1", Scene.Get<Cell>("Canvas/Store/Cell 0").NextCell.name);
             Assert.False(Host.Find("Canvas/Mate/Cell 0/Single").activeSelf);
             File.WriteAllText(Path.Combine(scene.Data, "InventoryPlayerData.json"),
