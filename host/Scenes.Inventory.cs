@@ -13,10 +13,7 @@ namespace OutbackHost
         // (prefabs it loads), sorting tabs, one avatar a saved character, the ways out, and the first battle bar.
         static void Inventory()
         {
-            // Orthographic at the screen's centre, half a screen high: world points are screen points.
-            var cam = MainCamera(Screen.width / 2f, Screen.height / 2f);
-            cam.orthographic = true;
-            cam.orthographicSize = Screen.height / 2f;
+            MainCamera();
             Events();
 
             string[] names = { "Bruce", "Sheila", "Xar" };

@@ -8,7 +8,8 @@ namespace OutbackHost
 {
     public static partial class Scenes
     {
-        // The tutorial stages (one of each kind, in order) and the help panels of Tutorial.cs.
+        // The tutorial stages (one of each kind, in order, then a last talking head on the same canvas) and the help
+        // panels of Tutorial.cs.
         static void Tutorial()
         {
             Events();
@@ -82,7 +83,9 @@ namespace OutbackHost
             var wait = stage<LT_TutorialWait>("WaitStage", null);
             var activate = stage<LT_ActivateObject>("ActivateStage", chest);
             Set(activate, "m_AnimatorTrigger", "Open");
-            Set(controller, "Stages", new List<LT_TutorialStage> { head, congratulation, wait, activate, finger, follower });
+            var lastHead = stage<LT_TalkingHead>("LastTalkingHeadStage", talkingHead.gameObject);
+            Set(lastHead, "m_Message", "Well done!");
+            Set(controller, "Stages", new List<LT_TutorialStage> { head, congratulation, wait, activate, finger, follower, lastHead });
         }
     }
 }

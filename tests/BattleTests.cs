@@ -5,6 +5,7 @@ using System.Reflection;
 using Outback;
 using OutbackHost;
 using Outback.Core;
+using Outback.FX;
 using Outback.TestGamePlay;
 using SWS;
 using UnityEngine;
@@ -82,7 +83,8 @@ namespace OutbackTests
             Assert.Equal(0f, Time.timeScale);
         }
 
-        // J12: mates shoot enemies down, enemies strike mates (HP slides on the bar's slider); with no mate left, defeat.
+        // J12: mates shoot enemies down, enemies strike mates (HP slides on the bar's slider); an enemy with a death scenario
+        // dies by it alone; with no mate left, defeat.
         [Fact]
         public void MatesAndEnemiesFightAndDefeatFollowsTheLastMate()
         {
@@ -92,6 +94,9 @@ namespace OutbackTests
             Assert.True(bruce.HP < 10);
             Assert.Equal(bruce.HP / 10, Get<Slider>("Hud/BattleBar/Mates/BattleMate(Clone)#0/Health").value, 2);
             Assert.InRange(Enemies.Length, 1, 3);
+            var dead = Object.FindObjectsOfType<DeathScenario_Base>().Where(d => !d.GetComponent<TestEnemy>()).ToArray();
+            Assert.NotEmpty(dead);
+            Assert.DoesNotContain(dead, d => d.GetComponent<Animator>().Parameters.ContainsKey("Die"));
             foreach (var mate in new[] { "Bruce", "Sheila", "Xar" })
                 scene.Do("send " + mate + " SetDamage 100 BaseBody");
             scene.Do("wait 0.6");
@@ -222,7 +227,8 @@ namespace OutbackTests
             Assert.Null(Get<TestWeapon_Distans>("Sheila").AmmoItem);
         }
 
-        // J17: pause and resume; victory stops time; restart, next level and main menu go through the loading scene.
+        // J17: pause and resume; victory stops time; restart, next level and main menu go through the loading scene, which
+        // opens the level.
         [Fact]
         public void GameMenuPausesAndOpensLevels()
         {
@@ -239,6 +245,8 @@ namespace OutbackTests
             scene.Do("press NextLevel\nframes 1");
             Assert.Equal(4, OutbackLevelsManager.CurrentLevel);
             Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+            scene.Do("wait 0.5");
+            Assert.Equal("Outback", SceneManager.GetActiveScene().name);
             scene.Do("load Battle\n" + Start + "\npress PauseButton\npress Restart\nframes 1");
             Assert.Equal(3, OutbackLevelsManager.CurrentLevel);
             Assert.Equal(1f, Time.timeScale);
@@ -262,13 +270,15 @@ namespace OutbackTests
             Assert.DoesNotContain(Object.FindObjectsOfType<TestEnemyInUI>(), a => a.Enemy == Enemies[0]);
         }
 
-        // J19: the car shot through its tank breaks and its wreck explodes; the blast hurts by distance: the crate breaks
-        // at once, the fence 0.4 s later (map objects gone, trigger, replacement).
+        // J19: delayed hits land one after another; the car shot through its tank breaks and its wreck explodes; the blast
+        // hurts by distance: the crate breaks at once, the fence 0.4 s later (map objects gone, trigger, replacement).
         [Fact]
         public void ShotCarBlastBreaksObjects()
         {
             using var scene = Battle();
-            scene.Do(Start + "\nwait 5\n" + Click(Find("Car").transform.position) + "\npress Zone1");
+            scene.Do(Start + "\nsend Fence SetDelayDamage 1 None\nwait 0.5\nsend Fence SetDelayDamage 1 None\nwait 1");
+            Assert.Equal(3, Health("Fence").HP, 3);
+            scene.Do("wait 3.5\n" + Click(Find("Car").transform.position) + "\npress Zone1");
             for (int i = 0; i < 500 && !On("Car/Broken"); i++)
                 scene.Do("frames 1");
             Assert.Null(Find("Car/Whole"));

@@ -113,8 +113,8 @@ namespace OutbackTests
             Assert.Equal(",Shotgun 1,Pistol 3,Zapper 1", cells("Store"));
         }
 
-        // J6: weapon stats as bands; discard asks first, a touch outside closes the question, yes removes the
-        // item and saves; quest items are kept.
+        // J6: weapon stats as bands; discard asks first, a touch inside keeps the question and one outside closes it,
+        // yes removes the item and saves; quest items are kept.
         [Fact]
         public void DescribesAndDiscards()
         {
@@ -127,6 +127,8 @@ namespace OutbackTests
             Assert.False(Host.Find("ConfirmPanel").activeSelf);
             scene.Do("press \"Canvas/Store/Cell 5/SingleItem(Clone)\"\npress Discard");
             Assert.Equal("Vest", Scene.Get<Image>("ItemDescriptionCanvas(Clone)/ConfirmPanel/Item").sprite.name);
+            scene.Do("touch 930 420\nuntouch");
+            Assert.True(Host.Find("ConfirmPanel").activeSelf);
             scene.Do("touch 5 5\nuntouch");
             Assert.False(Host.Find("ConfirmPanel").activeSelf);
             scene.Do("send Garbage CollectGarbage \"Canvas/Store/Cell 5/SingleItem(Clone)\"\npress Yes");
@@ -135,8 +137,8 @@ namespace OutbackTests
             Assert.StartsWith("Pistol 3,Shotgun 1,Zapper 1,Buckshot 10,Idol 1 |", saved(scene));
         }
 
-        // J7: an equipped stack shows the split panel; +/- stay within 1..count, holding repeats faster; a
-        // touch outside puts the difference in the store as a new stack, saved.
+        // J7: an equipped stack shows the split panel; +/- stay within 1..count, holding repeats faster; a touch
+        // inside keeps the panel, one outside puts the difference in the store as a new stack, saved.
         [Fact]
         public void SplitsAStack()
         {
@@ -147,7 +149,9 @@ namespace OutbackTests
             Assert.Equal("7", text("SplitCanvas(Clone)/SplitPanel/Count"));
             scene.Do("hold SplitCanvas(Clone)/SplitPanel/Minus 1.5");
             Assert.Equal("1", text("SplitCanvas(Clone)/SplitPanel/Count"));
-            scene.Do("press SplitCanvas(Clone)/SplitPanel/Plus\npress SplitCanvas(Clone)/SplitPanel/Plus\ntouch 5 5\nuntouch");
+            scene.Do("press SplitCanvas(Clone)/SplitPanel/Plus\npress SplitCanvas(Clone)/SplitPanel/Plus\ntouch 650 470\nuntouch");
+            Assert.True(Host.Find("SplitCanvas(Clone)").activeSelf);
+            scene.Do("touch 5 5\nuntouch");
             Assert.False(Host.Find("SplitCanvas(Clone)").activeSelf);
             Assert.Equal(",Buckshot 3", cells("Mate", 4));
             Assert.Equal("Buckshot 7", cells("Store").Split(',')[2]);

@@ -17,16 +17,17 @@ namespace OutbackTests
     {
         static float HP(string name) => Get<HealthBase>(name).HP;
 
-        // J22: damage through critical points slides HP over 0.5 s onto a slider or a radial fill; heal is capped; death.
+        // J22: damage through critical points slides HP over 0.5 s onto a slider or a radial fill (a hit during another's
+        // slide and flash counts in full, and the colours come back); heal is capped; death.
         [Fact]
         public void HealthTakesCriticalPointsSlidesAndDies()
         {
             using var scene = new Scene("Outback");
             scene.Do("wait 10");
             Assert.Equal(Color.white, Get<Image>("PlayerHP/Bar/Fill").color);
-            scene.Do("wait 1");
-            Assert.Equal(90, HP("Player"));
-            Assert.Equal(0.9f, Get<Slider>("PlayerHP/Bar").value, 3);
+            scene.Do("send Player SetDamage 1 BaseBody\nwait 1");
+            Assert.Equal(89, HP("Player"), 3);
+            Assert.Equal(0.89f, Get<Slider>("PlayerHP/Bar").value, 3);
             Assert.Equal(Color.red, Get<Image>("PlayerHP/Bar/Fill").color);
             scene.Do("send Player Heal 30\nwait 0.26");
             Assert.InRange(HP("Player"), 91, 99);
@@ -50,18 +51,20 @@ namespace OutbackTests
             Assert.Null(Find("Enemy1").transform.parent);
         }
 
-        // J23: the selected enemy becomes the weapon's target; the player aims and fires every 0.5 s until it dies.
+        // J23: the selected enemy becomes the weapon's target; the player, standing a little low, aims (down at the drone
+        // just under its muzzle) and fires every 0.5 s until it dies.
         [Fact]
         public void SelectedEnemyIsAimedAtAndShot()
         {
             using var scene = new Scene("Outback");
-            scene.Do("wait 9.5\nsend GameInput.Action_SelectEnemy Enemy1 Enemy1 HeadShot\nframes 2");
+            scene.Do("wait 9.5\nsend Player Translate 0 -0.4 0\nsend GameInput.Action_SelectEnemy Enemy1 Enemy1 HeadShot\nframes 2");
             var weapon = Get<TestWeapon_Distans>("Player");
             Assert.Same(Get<HealthBase>("Enemy1"), weapon.CurrentTarget);
             Assert.True(On("Enemy1/TargetMark"));
             scene.Do("wait 1.2");
             Assert.Equal(3, Host.Find("ShootPoint").transform.childCount);
             Assert.True((float)Get<Animator>("Player").Parameters["RotateY"] > 0.05f);
+            Assert.True((float)Get<Animator>("Player").Parameters["RotateX"] < -0.05f);
             scene.Do("wait 3");
             Assert.True(On("Enemy1/Explosion"));
             Assert.Null(weapon.CurrentTarget);
@@ -143,13 +146,16 @@ namespace OutbackTests
         }
 
         // J26: sniper mode slows the game and shows the target's critical points; a button aims the player at that
-        // zone and resumes; GUI sliders mirror their action; Escape pauses through the menu; defeat with no player.
+        // zone and resumes (its camera behind the target); GUI sliders mirror their action; Escape pauses through the menu;
+        // defeat with no player.
         [Fact]
         public void SniperModeMenuAndSliders()
         {
             using var scene = new Scene("Outback");
             scene.Do("wait 9.5\nsend GameInput.Action_SelectEnemySniperMode Enemy1 Enemy1\nframes 2");
             Assert.Equal(0.1f, Time.timeScale, 3);
+            var behind = Find("Enemy1").transform.position - Camera.main.transform.forward * 3;
+            Assert.Equal(0, Vector3.Distance(behind, Host.Find("SniperCamera").transform.position), 1);
             Assert.Equal("Drone", Get<Text>("SniperUI/TargetName").text);
             Assert.Equal("Head", Get<Text>("Zone1/TargetName").text);
             Assert.Equal("89%", Get<Text>("Zone1/TargetChance").text);

@@ -16,7 +16,8 @@ namespace OutbackTests
             return Scene.Get<Animator>(name).Parameters.ContainsKey(trigger);
         }
 
-        // J28: after the start delay the stages run in order; camera control comes back when the talking head's stage ends.
+        // J28: after the start delay the stages run in order; camera control comes back when the talking head's stage ends;
+        // the congratulation leaves no tap catcher behind; a second talking head on the same canvas closes too.
         [Fact]
         public void StagesRunInOrderAfterTheStartDelay()
         {
@@ -39,6 +40,7 @@ namespace OutbackTests
             Assert.True(camera.enabled);
             Assert.Equal("Congratulation", Scene.Get<Text>("CongratsText").text);
             scene.Do("wait 3.3");
+            Assert.False(Scene.Get<Image>("Congrats").raycastTarget);
             Assert.True(Host.Find("Chest").activeSelf);
             Assert.True(triggered("Chest", "Open"));
 
@@ -51,7 +53,9 @@ namespace OutbackTests
             scene.Do("wait 1");
             var follower = Host.Find("Follower").transform.position;
             Assert.True(((Vector2)Camera.main.WorldToScreenPoint(Host.Find("Crate").transform.position) - (Vector2)follower).magnitude < 0.5f);
-            Assert.Contains("Tutorial Controller", scene.Do($"click {(int)follower.x} {(int)follower.y}\nwait 1.9\nshow"));
+            scene.Do($"click {(int)follower.x} {(int)follower.y}\nwait 1.5");
+            Assert.Equal("Well done!", Scene.Get<Text>("TalkingHeadText").text);
+            Assert.Contains("Tutorial Controller", scene.Do("click 640 360\nwait 1.9\nshow"));
             Assert.DoesNotContain("Tutorial Controller", scene.Do("wait 0.2\nshow"));
         }
 
@@ -69,15 +73,17 @@ namespace OutbackTests
             Assert.Equal(7, OutbackLevelsManager.CurrentLevel);
         }
 
-        // A tap before the typing starts shows the whole message at once; skip while a stage runs ends the tutorial
-        // before its later stages.
+        // A tap before the typing starts shows the whole message at once; a tap closes the congratulation; skip while a
+        // stage runs ends the tutorial before its later stages.
         [Fact]
         public void EarlyTapShowsAllAndSkipEndsTheTutorial()
         {
             using var scene = new Scene("Tutorial");
             scene.Do("wait 3.5\nclick 640 360\nwait 0.6");
             Assert.Equal(Message, Scene.Get<Text>("TalkingHeadText").text);
-            scene.Do("click 640 360\nwait 3.9");
+            scene.Do("click 640 360\nwait 1.5\nclick 640 610\nwait 1.1");
+            Assert.False(Scene.Get<Image>("Congrats").raycastTarget);
+            scene.Do("wait 1.3");
             Assert.Equal("Congratulation", Scene.Get<Text>("CongratsText").text);
             Assert.Contains("Tutorial Controller/WaitStage", scene.Do("press Skip\nshow"));
             Assert.DoesNotContain("Tutorial Controller", scene.Do("wait 2\nshow"));

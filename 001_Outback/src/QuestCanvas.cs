@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using GameQuests;
 using Outback.GameEvents;
 using UnityEngine;
@@ -12,7 +13,7 @@ public class QuestCanvas : MonoBehaviour
 
     public List<Actor> SceneActors = new List<Actor>();
 
-    private List<QuestActorCanvas> gameActors;
+    private List<QuestActorCanvas> gameActors = new List<QuestActorCanvas>();
     private int playerIndex;
     private string playerName;
     private int countDialog = 0;
@@ -105,6 +106,10 @@ public class QuestCanvas : MonoBehaviour
             if (node.Fields.Title == "Selector")
             {
                 node = getSelectorNode(node);
+                if (node.OutgoingLinks.Length == 0)
+                {
+                    break;
+                }
             }
             var nextNode = getNode(node.OutgoingLinks[0].DestinationConvoID, node.OutgoingLinks[0].DestinationDialogID);
             var mainNode = nextNode;
@@ -207,7 +212,7 @@ public class QuestCanvas : MonoBehaviour
             }
             var names = name.Split(' ');
             int number;
-            if (int.TryParse(names[1], out number))
+            if (names.Length > 1 && int.TryParse(names[1], out number))
             {
                 string actorName = $"Actor {SceneActors.IndexOf(sceneActor)}";
                 if (name == actorName)
@@ -358,7 +363,7 @@ public class QuestCanvas : MonoBehaviour
     {
         float dialogTime = 0f;
         // Description holds the display time in seconds; anything unparsable gives 3 seconds.
-        if (!float.TryParse(node.Fields.Description, out dialogTime))
+        if (!float.TryParse(node.Fields.Description, NumberStyles.Float, CultureInfo.InvariantCulture, out dialogTime))
         {
             dialogTime = 3f;
         }

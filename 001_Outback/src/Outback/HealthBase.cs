@@ -105,7 +105,7 @@ namespace Outback
 
 			}
 			// Health changes over half a second rather than at once. Each call runs its own
-			// interpolation starting from the current HP.
+			// interpolation starting from the current HP, and keeps what the others change meanwhile.
 			StartCoroutine (damageRoutine (0.5f,val));
 		}
 
@@ -116,9 +116,15 @@ namespace Outback
 			// For example, HP 100 with val -30 slides from 100 to 70 over 0.5 s.
 			float setHP = HP + val;
 			float start = Time.time;
+			// What other calls' routines changed since this one last set HP, so two hits within
+			// half a second both count.
+			float others = 0f;
+			float last = startHP;
 
 			while (start + timer > Time.time) {
-				HP = Mathf.Lerp (startHP, setHP, (Time.time - start) / timer);
+				others += HP - last;
+				HP = Mathf.Lerp (startHP, setHP, (Time.time - start) / timer) + others;
+				last = HP;
 
 				if (m_healthSlider) {
 					// The flag is true whenever val is below 0.001, which covers all damage.
@@ -135,7 +141,8 @@ namespace Outback
 				yield return null;
 			}
 
-			HP = setHP;
+			others += HP - last;
+			HP = setHP + others;
 			if (m_healthSlider) {
 				m_healthSlider.SetValue (HP / MaxHealth, val < 0.001f);
 			}

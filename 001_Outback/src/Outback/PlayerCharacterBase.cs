@@ -99,7 +99,6 @@ namespace Outback {
 						}
 						steer = Mathf.Lerp (steer, newStear, Time.deltaTime * 5f);
 						animator.SetFloat ("Steer", steer);
-						yield return null;
 					} else {
 						steer = Mathf.Lerp (steer, 0f, Time.deltaTime * 5f);
 					}
@@ -118,7 +117,7 @@ namespace Outback {
 
 						float newRY = Mathf.Clamp (angle,0f,90)/90f;
 
-						if (targetObj.transform.localPosition.y < shootPoint.transform.position.y) {
+						if (targetObj.transform.position.y < shootPoint.transform.position.y) {
 							newRY *= -1f;
 						}
 

@@ -32,8 +32,8 @@ namespace TorsaTra
 
         public void MoveTo(Transform m_targetTransf, bool m_isBlinker, bool m_fingerPointer)
         {
-            // Shows an earlier finger again. A call with the pointer flag still makes a new
-            // instance and replaces FingerObj.
+            // Shows an earlier finger again. A call with the pointer flag moves that same finger
+            // back to the screen centre, and makes one only when there is none yet.
             if (FingerObj != null)
             {
                 FingerObj.GetComponent<Image>().enabled = true;
@@ -43,14 +43,16 @@ namespace TorsaTra
             img = GetComponent<Image>();
             gameObject.GetComponent<Image>().enabled = true;
 
-            // Without blinking the frame stays enabled but fully transparent.
+            // An earlier call's blinking stops, so blinks never stack. Without blinking the frame
+            // stays enabled but fully transparent.
+            StopCoroutine("Blinker");
             if (!m_isBlinker)
             {
                 Color tmp = img.color;
                 tmp.a = 0f;
                 img.color = tmp;
             }
-            else StartCoroutine(Blinker());
+            else StartCoroutine("Blinker");
 
             // Copies position and sizeDelta, so the target needs a RectTransform. sizeDelta equals
             // the visible size only when the target's anchors meet at one point.
@@ -60,7 +62,8 @@ namespace TorsaTra
 
                 if (fingerBrefab != null)
                 {
-                    FingerObj = Instantiate(fingerBrefab, centerOfScreen, transform.rotation) as GameObject;
+                    if (FingerObj == null)
+                        FingerObj = Instantiate(fingerBrefab, centerOfScreen, transform.rotation) as GameObject;
                     FingerObj.transform.SetParent(transform);
                     FingerObj.transform.position = centerOfScreen;
                     FingerObj.SetActive(true);
@@ -82,7 +85,7 @@ namespace TorsaTra
         /// <summary>
         /// Alpha climbs in 0.1 steps to 1, falls to about 0.2, then the routine starts itself
         /// again. Each step waits 0.1 / speedOfBlink seconds, so at speed 1 a cycle from 0.2 takes
-        /// about 1.6 s. It runs until this object is disabled or destroyed.
+        /// about 1.6 s. It runs until the next MoveTo, or until this object is disabled or destroyed.
         /// </summary>
         IEnumerator Blinker()
         {
@@ -99,7 +102,7 @@ namespace TorsaTra
                 img.color = tmp;
                 yield return new WaitForSeconds(0.1f / speedOfBlink);
             }
-            StartCoroutine(Blinker());
+            StartCoroutine("Blinker");
         }
 
         void MooveAndResize(Transform m_targ)
@@ -121,7 +124,7 @@ namespace TorsaTra
             // 3 and 60 fps. It stops within 1 unit of the target.
             while (sqrLen > closeDistance * closeDistance)
             {
-                actFing.transform.position = Vector3.Lerp(FingerObj.transform.position, objectGUI.transform.position, LerpSpeed * Time.deltaTime);
+                actFing.transform.position = Vector3.Lerp(actFing.transform.position, objectGUI.transform.position, LerpSpeed * Time.deltaTime);
                 sqrLen = (objectGUI.transform.position - actFing.transform.position).sqrMagnitude;
                 yield return null;
             }

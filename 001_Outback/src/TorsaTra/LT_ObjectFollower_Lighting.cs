@@ -17,6 +17,7 @@ namespace TorsaTra
         private RectTransform rTransform;
         private float w, h, xMin, yMin;
         private bool folowing = false;
+        private Coroutine followRoutine;
 
         void Start()
         {
@@ -53,15 +54,15 @@ namespace TorsaTra
             if (!folowing)
             {
                 folowing = true;
-                StartCoroutine(UpdatePosition(tr));
+                followRoutine = StartCoroutine(UpdatePosition(tr));
             }
         }
 
         public void StopFollowing()
         {
-            // Clearing the flag ends the follow loop on its next frame.
+            // The loop stops now, so a follow started in the same frame runs alone.
             folowing = false;
-            this.StopCoroutine("UpdatePosition");
+            if (followRoutine != null) this.StopCoroutine(followRoutine);
 
             Image[] img = GetComponentsInChildren<Image>();
 

@@ -43,13 +43,15 @@ namespace TorsaTra
                 m_RaycastImage.raycastTarget = true;
                 animator.SetTrigger("Start");
                 stage = _stage;
+                isStop = false;
                 printCoroutine = StartCoroutine(printTextRoutine(text));
             }
         }
 
         public void StopStage()
         {
-            // isStop is never cleared, so once closed, later calls on this instance do nothing.
+            // isStop is cleared by the next print with a stage, so once closed, later calls do nothing
+            // until then.
             if (isStop)
                 return;
 
@@ -63,7 +65,8 @@ namespace TorsaTra
             {
                 isStop = true;
                 animator.SetTrigger("Stop");
-                stage.StopStage();
+                // No stage when only a timed print was shown; the tap then just closes it.
+                if (stage != null) stage.StopStage();
                 // The name string must match the method. Input stays blocked for one second after
                 // the Stop trigger.
                 Invoke("disableRaycastImage", 1);
@@ -79,6 +82,7 @@ namespace TorsaTra
         {
             yield return new WaitForSecondsRealtime(timer);
             animator.SetTrigger("Stop");
+            disableRaycastImage();
         }
 
         private IEnumerator printTextRoutine(string text)

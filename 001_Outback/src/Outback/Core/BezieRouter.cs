@@ -68,6 +68,8 @@ namespace Outback.Core {
                 }
                 pos = curve.GetPointOnBezier(Progress[nm]);
                 dir =  curve.GetDirection(Progress[nm]);
+                curvePos = new Vector3(pos.x,0,pos.z);
+                vectorToPoint =  (curvePos-currPos).normalized;
             }
             Vector3 dirNew = vectorToPoint;
             dirNew = Objects[nm].transform.InverseTransformDirection(dirNew);

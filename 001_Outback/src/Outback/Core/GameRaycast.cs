@@ -5,21 +5,21 @@ namespace Outback.Core {
         /// On a miss each overload returns a default RaycastHit, so callers test hit.transform
         /// rather than a bool.
         /// </summary>
-        public static RaycastHit Raycast(Vector3 point, Vector3 dir, float dist = 0, Camera camera = null)
+        public static RaycastHit Raycast(Vector3 point, Vector3 dir, float dist = Mathf.Infinity, Camera camera = null)
         {
             RaycastHit hit;
             Physics.Raycast(point, dir, out hit, dist);
             return hit;
         }
 
-        public static RaycastHit Raycast(Ray ray, float dist = 0)
+        public static RaycastHit Raycast(Ray ray, float dist = Mathf.Infinity)
         {
             RaycastHit hit;
             Physics.Raycast(ray, out hit, dist);
             return hit;
         }
 
-        public static RaycastHit Raycast(Vector3 point, Vector3 dir, LayerMask mask, float dist = 0f)
+        public static RaycastHit Raycast(Vector3 point, Vector3 dir, LayerMask mask, float dist = Mathf.Infinity)
         {
             RaycastHit hit;
             Physics.Raycast(point, dir, out hit, dist, mask);

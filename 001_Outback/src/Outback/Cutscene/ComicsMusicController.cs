@@ -36,11 +36,11 @@ namespace Outback.Cutscene
             var endTime = Time.time + m_FadingTime;
             while (Time.time < endTime)
             {
-                // The loop ends before t reaches 1, so the volume may stop just short of the end
-                // value.
+                // The loop ends before t reaches 1, so the end value is set after it.
                 audioSrc.volume = Mathf.Lerp(start, end, (Time.time - startTime) / (endTime - startTime));
                 yield return null;
             }
+            audioSrc.volume = end;
         }
     }
 }

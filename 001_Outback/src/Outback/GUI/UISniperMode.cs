@@ -144,7 +144,7 @@ namespace Outback.GUI
                 m_RenderCameraTransform.rotation = Quaternion.LookRotation(cam.transform.forward, cam.transform.up);
                 // Backs the camera 3 units away from the target along the main camera's view
                 // direction.
-                m_RenderCameraTransform.Translate(m_RenderCameraTransform.forward * -3f);
+                m_RenderCameraTransform.Translate(m_RenderCameraTransform.forward * -3f, Space.World);
                 yield return null;
             }
         }

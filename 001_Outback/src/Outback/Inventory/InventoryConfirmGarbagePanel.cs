@@ -31,7 +31,7 @@ namespace Outback.Inventory
             if (Input.touchCount > 0)
             {
                 Vector2 pos = Input.GetTouch(0).position;
-                if (!RectTransformUtility.RectangleContainsScreenPoint(rect, cam.WorldToScreenPoint(pos), cam))
+                if (!RectTransformUtility.RectangleContainsScreenPoint(rect, pos, cam))
                 {
                     notConfirmDelete();
                 }

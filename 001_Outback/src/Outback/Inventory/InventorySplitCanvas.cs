@@ -57,7 +57,7 @@ namespace Outback.Inventory
                 var t = Input.GetTouch(0);
                 var worldPoint = t.position;
 
-                if (!RectTransformUtility.RectangleContainsScreenPoint(m_SplitPanel, cam.WorldToScreenPoint(worldPoint), cam))
+                if (!RectTransformUtility.RectangleContainsScreenPoint(m_SplitPanel, worldPoint, cam))
                 {
                     stopSplit();
                 }

@@ -39,30 +39,28 @@ namespace Outback.TestGamePlay
             var enemy = other.GetComponent<TestEnemy>();
             if (enemy)
             {
-                // The path the enemy arrived on is removed from the choice list.
+                // The path the enemy arrived on is left out of this enemy's choice; the list keeps it
+                // for the next ones.
                 var path2 = enemy.GetComponent<splineMove>().pathContainer;
-                if (paths.Contains(path2))
-                {
-                    paths.Remove(path2);
-                }
+                var choice = copyPaths(path2);
 
                 if (m_IsRandom)
                 {
                     // Random.Range with ints excludes the upper bound.
-                    pathIndex = Random.Range(0, paths.Count);
+                    pathIndex = Random.Range(0, choice.Count);
                 }
                 else
                 {
                     pathIndex += 1;
-                    if (pathIndex > paths.Count - 1)
+                    if (pathIndex > choice.Count - 1)
                     {
                         pathIndex = 0;
                     }
                 }
 
-                if (paths.Count > 0)
+                if (choice.Count > 0)
                 {
-                    enemy.GetComponent<splineMove>().SetPath(paths[pathIndex]);
+                    enemy.GetComponent<splineMove>().SetPath(choice[pathIndex]);
                 }
             }
         }

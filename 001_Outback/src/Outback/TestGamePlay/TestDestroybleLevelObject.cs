@@ -38,6 +38,7 @@ namespace Outback.TestGamePlay
             // m_EnableObj must be assigned, since it is used without a check.
             m_EnableObj.SetActive(true);
 
+            if (GetComponent<TestEnemy>()) GetComponent<TestEnemy>().Die();
             Destroy(GetComponent<TestEnemy>());
             Destroy(this);
         }
@@ -55,6 +56,7 @@ namespace Outback.TestGamePlay
         private IEnumerator delaySetDamageRoutine(float val, SniperTarget target)
         {
             yield return new WaitForSeconds(.4f);
+            damageRoutine = null;
             SetDamage(val, target);
         }
     }

@@ -171,14 +171,10 @@ namespace Outback.TestGamePlay
         {
             if (arrows.Count < WavesController.Instanse.Enemies.Count)
             {
-                // The loop bound shrinks as arrows are added, so fewer arrows than missing ones
-                // may be created in one frame; later frames add the rest.
-                for (int i = 0; i < WavesController.Instanse.Enemies.Count - arrows.Count; i++)
+                // One arrow for every listed enemy, active or not, so Update finds arrows[i] for each
+                // Enemies[i].
+                for (int i = arrows.Count; i < WavesController.Instanse.Enemies.Count; i++)
                 {
-                    if (!WavesController.Instanse.Enemies[i] || !WavesController.Instanse.Enemies[i].gameObject.activeSelf)
-                    {
-                        continue;
-                    } 
                     GameObject go = Instantiate(m_arrow, new Vector3(0, 0, 0), Quaternion.identity);
                     // Reparenting after Instantiate can change the scale, so the scale is reset to
                     // one.

@@ -73,9 +73,8 @@ namespace Outback.TestGamePlay
             }
             else
             {
-                animator.SetTrigger("Die");
+                if (animator) animator.SetTrigger("Die");
             }
-            animator.SetTrigger("Die");
 
             // Components are removed in this order so the enemy stops making sounds, attacking and
             // moving, and leaves the wave list, before the base death runs.

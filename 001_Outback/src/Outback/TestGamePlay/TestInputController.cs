@@ -125,9 +125,10 @@ namespace Outback.TestGamePlay
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                // Layer mask 2049 is bits 0 and 11; hits are checked in the order returned, and
-                // the first match ends the loop.
+                // Layer mask 2049 is bits 0 and 11; hits come in no set order, so they are checked
+                // nearest first, and the first match ends the loop.
                 RaycastHit[] hits = Physics.RaycastAll(ray, 100.0f, 2049);
+                System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 
                 foreach (RaycastHit hit in hits)
                 {

@@ -14,7 +14,7 @@ namespace Outback.TestGamePlay
         private float m_Damage;
 
         /// <summary>
-        /// Damage before any multiplier; the Damage setter and Start both reset it to the current
+        /// Damage before any multiplier; the Damage setter and Awake both reset it to the current
         /// value.
         /// </summary>
         private float baseDamge;
@@ -35,7 +35,7 @@ namespace Outback.TestGamePlay
             }
         }
 
-        private void Start()
+        private void Awake()
         {
             animator = GetComponent<Animator>();
             baseDamge = Damage;

@@ -44,13 +44,14 @@ namespace Outback.TestGamePlay
                 m_RaycastImage.raycastTarget = true;
                 animator.SetTrigger("Start");
                 stage = _stage;   
+                isStop = false;
                 printCoroutine = StartCoroutine(printTextRoutine(text));
             }
         }
 
         /// <summary>
-        /// While typing, a tap only asks for the full text; afterwards it closes. isStop is never
-        /// reset here, so only the first close acts.
+        /// While typing, a tap only asks for the full text; afterwards it closes. Only the first close
+        /// of each print acts.
         /// </summary>
         public void StopStage()
         {
@@ -66,7 +67,7 @@ namespace Outback.TestGamePlay
             {
                 isStop = true;
                 animator.SetTrigger("Stop");
-                stage.StopEvent();
+                if (stage) stage.StopEvent();
                 // The raycast image keeps catching taps for one second after Stop.
                 Invoke("disableRaycastImage", 1f);
             }
@@ -81,6 +82,7 @@ namespace Outback.TestGamePlay
         {
             yield return new WaitForSecondsRealtime(timer);
             animator.SetTrigger("Stop");
+            disableRaycastImage();
         }
 
         IEnumerator printTextRoutine(string text)
