@@ -49,7 +49,7 @@ namespace OutbackTests
         static object Field(object o, string name) =>
             o.GetType().BaseType.BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        // J11: message (types out, tap shows all, tap closes and shows the HUD), start, walk, countdown (a tap starts the
+        // Message (types out, tap shows all, tap closes and shows the HUD), start, walk, countdown (a tap starts the
         // waves early, once), waves with battle music, victory.
         [Fact]
         public void EventsRunFromMessageToVictory()
@@ -83,7 +83,7 @@ namespace OutbackTests
             Assert.Equal(0f, Time.timeScale);
         }
 
-        // J12: mates shoot enemies down, enemies strike mates (HP slides on the bar's slider); an enemy with a death scenario
+        // Mates shoot enemies down, enemies strike mates (HP slides on the bar's slider); an enemy with a death scenario
         // dies by it alone; with no mate left, defeat.
         [Fact]
         public void MatesAndEnemiesFightAndDefeatFollowsTheLastMate()
@@ -108,7 +108,7 @@ namespace OutbackTests
             Assert.Equal(0f, Time.timeScale);
         }
 
-        // J13: a click on a mate makes it current (the bar follows; a second press centres the camera); axis, touch and rotate move the camera within its bounds; Escape pauses.
+        // A click on a mate makes it current (the bar follows; a second press centres the camera); axis, touch and rotate move the camera within its bounds; Escape pauses.
         [Fact]
         public void InputSelectsMatesAndMovesTheCamera()
         {
@@ -137,7 +137,7 @@ namespace OutbackTests
             Assert.Equal(1f, Time.timeScale);
         }
 
-        // J14: a click on an enemy slows the game and shows its zones with chance and multiplier; a zone's button aims the
+        // A click on an enemy slows the game and shows its zones with chance and multiplier; a zone's button aims the
         // current mate (only) there and resumes.
         [Fact]
         public void SniperModeAimsAtTheChosenZone()
@@ -167,7 +167,7 @@ namespace OutbackTests
             Assert.NotEqual(SniperTarget.HeadShot, Field(Get<TestWeapon_Distans>("Sheila"), "sniperTarget"));
         }
 
-        // J15: the meter charges at full speed, drains in slow motion and ends it; hits add charge; five crits in 5 s give a gold boost.
+        // The meter charges at full speed, drains in slow motion and ends it; hits add charge; five crits in 5 s give a gold boost.
         [Fact]
         public void MeterChargesDrainsAndBoosts()
         {
@@ -196,7 +196,7 @@ namespace OutbackTests
             Assert.Equal(Color.white, Get<Image>("Hud/Meter/Bonus").color);
         }
 
-        // J16: the bar equips the first weapon; a weapon slot equips it (count = rounds), ammo toggles only on its weapon,
+        // The bar equips the first weapon; a weapon slot equips it (count = rounds), ammo toggles only on its weapon,
         // armour refills health once.
         [Fact]
         public void BattleBarEquipsHealsAndTogglesAmmo()
@@ -227,7 +227,7 @@ namespace OutbackTests
             Assert.Null(Get<TestWeapon_Distans>("Sheila").AmmoItem);
         }
 
-        // J17: pause and resume; victory stops time; restart, next level and main menu go through the loading scene, which
+        // Pause and resume; victory stops time; restart, next level and main menu go through the loading scene, which
         // opens the level.
         [Fact]
         public void GameMenuPausesAndOpensLevels()
@@ -254,7 +254,7 @@ namespace OutbackTests
             Assert.Equal(-1, OutbackLevelsManager.CurrentLevel);
         }
 
-        // J18: an arrow per enemy, on the screen's edge only while its enemy is off screen; the wave marker stays inside.
+        // An arrow per enemy, on the screen's edge only while its enemy is off screen; the wave marker stays inside.
         [Fact]
         public void ArrowsPointAtEnemiesOffScreen()
         {
@@ -270,7 +270,7 @@ namespace OutbackTests
             Assert.DoesNotContain(Object.FindObjectsOfType<TestEnemyInUI>(), a => a.Enemy == Enemies[0]);
         }
 
-        // J19: delayed hits land one after another; the car shot through its tank breaks and its wreck explodes; the blast
+        // Delayed hits land one after another; the car shot through its tank breaks and its wreck explodes; the blast
         // hurts by distance: the crate breaks at once, the fence 0.4 s later (map objects gone, trigger, replacement).
         [Fact]
         public void ShotCarBlastBreaksObjects()
@@ -291,7 +291,7 @@ namespace OutbackTests
             Assert.True((bool)Get<Animator>("Fence").Parameters["Break"]);
         }
 
-        // J20: preset enemies (speed, health, damage, zones) leave the spawner one by one; split and enemy points send them on other paths.
+        // Preset enemies (speed, health, damage, zones) leave the spawner one by one; split and enemy points send them on other paths.
         [Fact]
         public void PathSpawnsFollowPresetsAndPoints()
         {
@@ -315,7 +315,7 @@ namespace OutbackTests
             Assert.Null(DataController.CreateEnemy("Nobody", Vector3.zero));
         }
 
-        // J21: full health tool, aim all at a target, nav mesh rebuild, dizzy icon for 2 s, music and weapon sounds, point params and constants.
+        // Full health tool, aim all at a target, nav mesh rebuild, dizzy icon for 2 s, music and weapon sounds, point params and constants.
         [Fact]
         public void LevelToolsWork()
         {

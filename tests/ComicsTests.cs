@@ -12,7 +12,7 @@ namespace OutbackTests
             return string.Join(" ", new[] { "Page1", "Page2", "Page3" }.Where(p => Host.Find(p).activeSelf));
         }
 
-        // J30: pages show one after another in ID order on their timers, the last stays; the music fades in, then out.
+        // Pages show one after another in ID order on their timers, the last stays; the music fades in, then out.
         [Fact]
         public void PagesFollowTheirTimersAndMusicFades()
         {

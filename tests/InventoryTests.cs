@@ -41,7 +41,7 @@ namespace OutbackTests
                 .Select(l => string.Join(",", l).TrimEnd(',')));
         }
 
-        // J4: the default save lays out the store (two-cell items first, by name) and the first mate's items;
+        // The default save lays out the store (two-cell items first, by name) and the first mate's items;
         // a save file in the data folder wins over the default.
         [Fact]
         public void LoadsTheDefaultThenTheSaveFile()
@@ -59,7 +59,7 @@ namespace OutbackTests
             Assert.Equal("Zapper 1", cells("Mate", 4));
         }
 
-        // J5: a held drag of a stack of 3 pistols onto a mate leaves 1 on the mate and 2 in the store, saved
+        // A held drag of a stack of 3 pistols onto a mate leaves 1 on the mate and 2 in the store, saved
         // and there after a restart.
         [Fact]
         public void DragEquipsOneWeaponAndKeepsItAfterARestart()
@@ -74,7 +74,7 @@ namespace OutbackTests
             Assert.Equal("Pistol 2", cells("Store").Split(',')[4]);
         }
 
-        // J5: weapons of the other hand are refused with the alert; a weapon already held goes back, other
+        // Weapons of the other hand are refused with the alert; a weapon already held goes back, other
         // items merge; a short press shows the description instead of dragging.
         [Fact]
         public void RefusesOtherHandsWeaponsAndMergesSameItems()
@@ -97,7 +97,7 @@ namespace OutbackTests
             Assert.Equal("Pistol", text("ItemDescriptionCanvas(Clone)/Panel/Name"));
         }
 
-        // J5: a two-cell item takes the cell pair; a drop on no cell, or by touch on nothing, sends it back,
+        // A two-cell item takes the cell pair; a drop on no cell, or by touch on nothing, sends it back,
         // and the store keeps it (mend: a store item dropped on nothing rejoins the store list).
         [Fact]
         public void TwoCellItemsTakeThePairAndDropsElsewhereGoBack()
@@ -113,7 +113,7 @@ namespace OutbackTests
             Assert.Equal(",Shotgun 1,Pistol 3,Zapper 1", cells("Store"));
         }
 
-        // J6: weapon stats as bands; discard asks first, a touch inside keeps the question and one outside closes it,
+        // Weapon stats as bands; discard asks first, a touch inside keeps the question and one outside closes it,
         // yes removes the item and saves; quest items are kept.
         [Fact]
         public void DescribesAndDiscards()
@@ -137,7 +137,7 @@ namespace OutbackTests
             Assert.StartsWith("Pistol 3,Shotgun 1,Zapper 1,Buckshot 10,Idol 1 |", saved(scene));
         }
 
-        // J7: an equipped stack shows the split panel; +/- stay within 1..count, holding repeats faster; a touch
+        // An equipped stack shows the split panel; +/- stay within 1..count, holding repeats faster; a touch
         // inside keeps the panel, one outside puts the difference in the store as a new stack, saved.
         [Fact]
         public void SplitsAStack()
@@ -158,7 +158,7 @@ namespace OutbackTests
             Assert.Contains("| ,Buckshot 3 |", saved(scene));
         }
 
-        // J8: a tab shows only its type and hides its own line; the quest tab turns sorting off; an avatar a
+        // A tab shows only its type and hides its own line; the quest tab turns sorting off; an avatar a
         // saved character; choosing one shows its items and description.
         [Fact]
         public void SortsAndChoosesCharacters()
@@ -177,7 +177,7 @@ namespace OutbackTests
             Assert.Equal("A three-fingered stranger from the sky.", text("Canvas/Profile/Description"));
         }
 
-        // J9: the battle button alerts until mates 0, 1 and 2 hold a weapon, then opens the battle level through
+        // The battle button alerts until mates 0, 1 and 2 hold a weapon, then opens the battle level through
         // the loading scene after 1 s; the go-to button highlights and stays on an empty name.
         [Fact]
         public void BattleNeedsThreeArmedMates()
@@ -193,7 +193,7 @@ namespace OutbackTests
             Assert.Equal(3, Outback.Core.OutbackLevelsManager.CurrentLevel);
         }
 
-        // J10: a character entry and an items panel a saved character; the chosen one's panel only; slots keep
+        // A character entry and an items panel a saved character; the chosen one's panel only; slots keep
         // their places, a two-cell item hides the slot before it; Active toggles the frames; HP sets the fill.
         [Fact]
         public void BattleBarShowsEachMatesSlots()

@@ -5,7 +5,7 @@ namespace OutbackTests
 {
     public class KangarooTests
     {
-        // J32: keys set the animator's states; a turn falls back to idle 1.8 s later, a hit 1 s after release.
+        // Keys set the animator's states; a turn falls back to idle 1.8 s later, a hit 1 s after release.
         [Fact]
         public void KeysSetStatesAndTurnsAndHitsFallBack()
         {

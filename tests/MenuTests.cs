@@ -11,7 +11,7 @@ namespace OutbackTests
     {
         static string Active => SceneManager.GetActiveScene().name;
 
-        // J1: the title text types out, presses wait for it; Settings then Red sets quality 2; Green opens the main menu.
+        // The title text types out, presses wait for it; Settings then Red sets quality 2; Green opens the main menu.
         [Fact]
         public void TitleTypesOutThenSettingsAndGreenWork()
         {
@@ -52,7 +52,7 @@ namespace OutbackTests
             Assert.True(Application.QuitRequested);
         }
 
-        // J2: a level button shows its description and hides the buttons; Back restores them; Play opens the
+        // A level button shows its description and hides the buttons; Back restores them; Play opens the
         // level through the loading screen 1 s later; Escape quits.
         [Fact]
         public void MainMenuDescribesAndPlaysALevel()
@@ -98,7 +98,7 @@ namespace OutbackTests
             }
         }
 
-        // J3: setting CurrentLevel opens Loading, which opens the level 0.25 s later; -1 is the main menu.
+        // Setting CurrentLevel opens Loading, which opens the level 0.25 s later; -1 is the main menu.
         [Fact]
         public void CurrentLevelOpensThroughLoading()
         {

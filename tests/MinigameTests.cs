@@ -12,7 +12,7 @@ namespace OutbackTests
             return Scene.Get<MeshRenderer>("Lamp" + lamp).sharedMaterial.GetColor("_EmissionColor");
         }
 
-        // J31: symbols show their colour or sprite and compare; a random array; lamps light in turn and flash;
+        // Symbols show their colour or sprite and compare; a random array; lamps light in turn and flash;
         // a swipe and the buttons move the object; the flash fades out and in, then goes; the text types, then stops clean.
         [Fact]
         public void PartsDoTheirJobs()

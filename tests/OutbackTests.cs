@@ -17,7 +17,7 @@ namespace OutbackTests
     {
         static float HP(string name) => Get<HealthBase>(name).HP;
 
-        // J22: damage through critical points slides HP over 0.5 s onto a slider or a radial fill (a hit during another's
+        // Damage through critical points slides HP over 0.5 s onto a slider or a radial fill (a hit during another's
         // slide and flash counts in full, and the colours come back); heal is capped; death.
         [Fact]
         public void HealthTakesCriticalPointsSlidesAndDies()
@@ -51,7 +51,7 @@ namespace OutbackTests
             Assert.Null(Find("Enemy1").transform.parent);
         }
 
-        // J23: the selected enemy becomes the weapon's target; the player, standing a little low, aims (down at the drone
+        // The selected enemy becomes the weapon's target; the player, standing a little low, aims (down at the drone
         // just under its muzzle) and fires every 0.5 s until it dies.
         [Fact]
         public void SelectedEnemyIsAimedAtAndShot()
@@ -70,7 +70,7 @@ namespace OutbackTests
             Assert.Null(weapon.CurrentTarget);
         }
 
-        // J24: the wave releases its enemies on their delays and announces the last; enemies register; a flyer
+        // The wave releases its enemies on their delays and announces the last; enemies register; a flyer
         // strikes 0.5 s after the player enters its trigger, then every 2 s; its damage multiplier only rises.
         [Fact]
         public void WaveReleasesEnemiesThatStrikeThePlayer()
@@ -118,7 +118,7 @@ namespace OutbackTests
             Assert.Equal(90, HP("Player"));
         }
 
-        // J25: a mover follows its curve; at the circle point it gets the circle and the player as target; the attack
+        // A mover follows its curve; at the circle point it gets the circle and the player as target; the attack
         // point takes one mover and is freed when it dies.
         [Fact]
         public void MoversFollowCurvesAndTakeTheAttackPoint()
@@ -145,7 +145,7 @@ namespace OutbackTests
             Assert.Same(helper, Find("Enemy2").transform.parent);
         }
 
-        // J26: sniper mode slows the game and shows the target's critical points; a button aims the player at that
+        // Sniper mode slows the game and shows the target's critical points; a button aims the player at that
         // zone and resumes (its camera behind the target); GUI sliders mirror their action; Escape pauses through the menu;
         // defeat with no player.
         [Fact]

@@ -12,7 +12,7 @@ namespace OutbackTests
             return Host.Find(name).transform.position;
         }
 
-        // J33: the paused walker moves only after Up; the arrows scrub the other with the animator's speed;
+        // The paused walker moves only after Up; the arrows scrub the other with the animator's speed;
         // the door part turns; the nav walker enters the trigger, whose event shows its text and explodes.
         [Fact]
         public void WalkersScrubbingTurningAndTrigger()

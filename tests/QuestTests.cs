@@ -28,7 +28,7 @@ namespace OutbackTests
             return Scene.Get<Text>("QuestCanvas(Clone)/TextBlock(Clone)/" + child).text;
         }
 
-        // J27: the cast's bubbles over their actors (a click skips), the choice, its branch, the selector's
+        // The cast's bubbles over their actors (a click skips), the choice, its branch, the selector's
         // branch for Jack with Dingo, the GoTo into the second conversation, and SuspendQuest removing it all.
         [Fact]
         public void CastQuestRunsItsBranchesAndExits()

@@ -16,7 +16,7 @@ namespace OutbackTests
             return Scene.Get<Animator>(name).Parameters.ContainsKey(trigger);
         }
 
-        // J28: after the start delay the stages run in order; camera control comes back when the talking head's stage ends;
+        // After the start delay the stages run in order; camera control comes back when the talking head's stage ends;
         // the congratulation leaves no tap catcher behind; a second talking head on the same canvas closes too.
         [Fact]
         public void StagesRunInOrderAfterTheStartDelay()
@@ -59,7 +59,7 @@ namespace OutbackTests
             Assert.DoesNotContain("Tutorial Controller", scene.Do("wait 0.2\nshow"));
         }
 
-        // J29: a click while the panel shows switches to the tablet and help; the help button reloads the level after 1 s.
+        // A click while the panel shows switches to the tablet and help; the help button reloads the level after 1 s.
         [Fact]
         public void ClickSwitchesHelpPanelsAndHelpButtonReloads()
         {
