@@ -15,7 +15,7 @@ namespace Outback.TestGamePlay
 
         public void LoadScene(int index)
         {
-            if (!сheckCharactersWeapon())
+            if (!checkCharactersWeapon())
             {
                 m_AllertWindow.Show("All your mates must be armed!");
                 // Turns off the button's outline highlight after the warning is shown.
@@ -27,7 +27,7 @@ namespace Outback.TestGamePlay
             }
         }
 
-        public bool сheckCharactersWeapon()
+        public bool checkCharactersWeapon()
         {
             bool[] haveWeapon = new bool[InventoryManager.Instance.CharactersItems.Count];
             for (int i = 0; i < InventoryManager.Instance.CharactersItems.Count; i++)
