@@ -155,9 +155,9 @@ public class QuestCanvas : MonoBehaviour
                 // A click skips the rest of the wait and hides every speech bubble.
                 if (Input.GetMouseButtonUp(0))
                 {
-                    foreach (var go in gameActors)
+                    foreach (var actorCanvas in gameActors)
                     {
-                        go.gameObject.SetActive(false);
+                        actorCanvas.gameObject.SetActive(false);
                     }
                     break;
                 }
@@ -379,12 +379,12 @@ public class QuestCanvas : MonoBehaviour
             // Places the bubble 0.2 above the top of the collider, e.g. center y 1 and height 2
             // gives y 3.2. Every actor needs a Collider.
             Vector3 position = bounds.center + new Vector3(0, bounds.size.y + 0.2f, 0);
-            var go = Instantiate(m_BaseActorCanvas, position, actor.transform.rotation);
-            go.ActorMark = actor.ActorMark;
-            go.ActorName = actor.ActorName;
-            go.gameObject.SetActive(false);
+            var actorCanvas = Instantiate(m_BaseActorCanvas, position, actor.transform.rotation);
+            actorCanvas.ActorMark = actor.ActorMark;
+            actorCanvas.ActorName = actor.ActorName;
+            actorCanvas.gameObject.SetActive(false);
 
-            gameActors.Add(go);
+            gameActors.Add(actorCanvas);
 
             // The last actor whose name contains "Player" becomes playerName.
             if (actor.ActorName.Contains("Player"))

@@ -30,7 +30,7 @@ namespace TorsaTra
             MoveTo(m_stageObject.transform, true, true);
         }
 
-        public void MoveTo(Transform m_targetTransf, bool m_isBlinker, bool m_fingerPointer)
+        public void MoveTo(Transform targetTransf, bool isBlinker, bool fingerPointer)
         {
             // Shows an earlier finger again. A call with the pointer flag moves that same finger
             // back to the screen centre, and makes one only when there is none yet.
@@ -39,14 +39,14 @@ namespace TorsaTra
                 FingerObj.GetComponent<Image>().enabled = true;
             }
 
-                objectGUI = m_targetTransf;
+                objectGUI = targetTransf;
             img = GetComponent<Image>();
             gameObject.GetComponent<Image>().enabled = true;
 
             // An earlier call's blinking stops, so blinks never stack. Without blinking the frame
             // stays enabled but fully transparent.
             StopCoroutine("Blinker");
-            if (!m_isBlinker)
+            if (!isBlinker)
             {
                 Color tmp = img.color;
                 tmp.a = 0f;
@@ -56,9 +56,9 @@ namespace TorsaTra
 
             // Copies position and sizeDelta, so the target needs a RectTransform. sizeDelta equals
             // the visible size only when the target's anchors meet at one point.
-            MooveAndResize(m_targetTransf);
+            MooveAndResize(targetTransf);
 
-            if (m_fingerPointer) {
+            if (fingerPointer) {
 
                 if (fingerBrefab != null)
                 {
@@ -105,11 +105,11 @@ namespace TorsaTra
             StartCoroutine("Blinker");
         }
 
-        void MooveAndResize(Transform m_targ)
+        void MooveAndResize(Transform targ)
         {
-            gameObject.transform.position = m_targ.position;
-            float actWidth = m_targ.gameObject.GetComponent<RectTransform>().sizeDelta.x;
-            float actHeight = m_targ.gameObject.GetComponent<RectTransform>().sizeDelta.y;
+            gameObject.transform.position = targ.position;
+            float actWidth = targ.gameObject.GetComponent<RectTransform>().sizeDelta.x;
+            float actHeight = targ.gameObject.GetComponent<RectTransform>().sizeDelta.y;
             RectTransform recT = gameObject.transform.GetComponent<RectTransform>();
             recT.sizeDelta = new Vector2(actWidth, actHeight);
         }

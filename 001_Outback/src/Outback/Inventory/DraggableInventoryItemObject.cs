@@ -20,9 +20,9 @@ namespace Outback.Inventory
         {
             set
             {
-                var sprite = transform.GetChild(0).GetComponent<Image>();
-                sprite.sprite = value;
-                sprite.SetNativeSize();
+                var iconImage = transform.GetChild(0).GetComponent<Image>();
+                iconImage.sprite = value;
+                iconImage.SetNativeSize();
             }
         }
 

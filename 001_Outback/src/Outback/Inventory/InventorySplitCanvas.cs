@@ -47,17 +47,17 @@ namespace Outback.Inventory
         /// </summary>
         private void Update()
         {
-            var em = EventSystem.current.gameObject.GetComponent<StandaloneInputModuleCustom>();
-            PointerEventData data;
+            var inputModule = EventSystem.current.gameObject.GetComponent<StandaloneInputModuleCustom>();
+            PointerEventData pointerData;
 
-            em.GetPointerDataPublic(-1, out data, true);
+            inputModule.GetPointerDataPublic(-1, out pointerData, true);
 
             if (Input.touchCount > 0)
             {
                 var t = Input.GetTouch(0);
-                var worldPoint = t.position;
+                var screenPoint = t.position;
 
-                if (!RectTransformUtility.RectangleContainsScreenPoint(m_SplitPanel, worldPoint, cam))
+                if (!RectTransformUtility.RectangleContainsScreenPoint(m_SplitPanel, screenPoint, cam))
                 {
                     stopSplit();
                 }
