@@ -86,8 +86,7 @@ public class DataLoader : MonoBehaviour
 
     private static Sprite LoadSpriteFromResources(string filepath, string name)
     {
-        Sprite sprite = Resources.Load<Sprite>(filepath + name);
-        return sprite;
+        return Resources.Load<Sprite>(filepath + name);
     }
 
     /// <summary>

@@ -26,8 +26,7 @@ public class EnemyMoveNavMesh : TestMoveNavMesh
         {
             // A mate standing on a high point cannot be followed directly, so the chase is dropped
             // and a new target is chosen.
-            NavMesh_HightPlayerPoint nm = CharacterTarget.CurrentPoint.GetComponent<NavMesh_HightPlayerPoint>();
-            if (nm)
+            if (CharacterTarget.CurrentPoint.GetComponent<NavMesh_HightPlayerPoint>())
             {
                 CharacterTarget = null;
                 FindTarget();

@@ -344,10 +344,10 @@ public class InventoryDataController : MonoBehaviour
     {
         if (cell.transform.childCount > 0)
         {
-            foreach (var child in cell.transform)
+            foreach (Transform child in cell.transform)
             {
-                var item = ((Transform)child).GetComponent<DraggableInventoryItemObject>();
-                if (item && ((Transform)child).gameObject.activeSelf)
+                var item = child.GetComponent<DraggableInventoryItemObject>();
+                if (item && child.gameObject.activeSelf)
                 {
                     RemoveItem(item);
                     // The item is taken from its list before merging, so it is not held in two

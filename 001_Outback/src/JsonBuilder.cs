@@ -27,16 +27,14 @@ public class JsonBuilder : MonoBehaviour
             return _data;
         }
         string dataToLoad = File.ReadAllText(filePath);
-        T data = JsonUtility.FromJson<T>(dataToLoad);
-        return data;
+        return JsonUtility.FromJson<T>(dataToLoad);
     }
 
     public static T LoadData<T>(T _data, TextAsset asset)
     {
         if (asset && !string.IsNullOrEmpty(asset.ToString()))
         {
-            T data = JsonUtility.FromJson<T>(asset.ToString());
-            return data;
+            return JsonUtility.FromJson<T>(asset.ToString());
         }
         return _data;
     }
@@ -46,8 +44,7 @@ public class JsonBuilder : MonoBehaviour
         TextAsset asset = Resources.Load<TextAsset>(filePathResources);
         if (asset != null)
         {
-            T data = JsonUtility.FromJson<T>(asset.ToString());
-            return data;
+            return JsonUtility.FromJson<T>(asset.ToString());
         }
         return _data;
     }
@@ -63,8 +60,7 @@ public class JsonBuilder : MonoBehaviour
             // Rules run on the raw text before parsing, in order. With rules (a to b) and then (b
             // to c), "a" ends up as "c".
             json = ReplaceString(json, rules);
-            T data = JsonUtility.FromJson<T>(json);
-            return data;
+            return JsonUtility.FromJson<T>(json);
         }
         return _data;
     }

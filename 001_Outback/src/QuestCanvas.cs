@@ -111,8 +111,7 @@ public class QuestCanvas : MonoBehaviour
                     break;
                 }
             }
-            var nextNode = getNode(node.OutgoingLinks[0].DestinationConvoID, node.OutgoingLinks[0].DestinationDialogID);
-            var mainNode = nextNode;
+            var mainNode = getNode(node.OutgoingLinks[0].DestinationConvoID, node.OutgoingLinks[0].DestinationDialogID);
             var outNodes = new List<DialogNodes>();
 
             //если это диалог игрока - показать варианты ответа
@@ -445,16 +444,12 @@ public class QuestCanvas : MonoBehaviour
 
     private string loadQuestText(DialogNodes node)
     {
-        string dialogText = string.Empty;
-
         if (node == null)
         {
             return string.Empty;
         }
 
-        dialogText = node.Fields.DialogueText;
-
-        return dialogText;
+        return node.Fields.DialogueText;
     }
 
     private string[] loadQuestAnswers(DialogNodes node)

@@ -6,9 +6,7 @@ public static class QuestDataLoader
     public static QuestData LoadQuestData(string _name)
     {
         var txtAsset = DataLoader.LoadDataFile(_name, "quests", "Quests/QuestTemplate");
-        QuestData data = null;
-        data = JsonBuilder.LoadData(data, txtAsset, GetReplacementRules());
-        return data;
+        return JsonBuilder.LoadData<QuestData>(null, txtAsset, GetReplacementRules());
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ namespace TorsaTra
                 if (fingerBrefab != null)
                 {
                     if (FingerObj == null)
-                        FingerObj = Instantiate(fingerBrefab, centerOfScreen, transform.rotation) as GameObject;
+                        FingerObj = Instantiate(fingerBrefab, centerOfScreen, transform.rotation);
                     FingerObj.transform.SetParent(transform);
                     FingerObj.transform.position = centerOfScreen;
                     FingerObj.SetActive(true);

@@ -26,8 +26,7 @@ namespace TorsaTra
                 // s_instance, so the last one to awake wins.
                 if (s_instance == null)
                 {
-                    GameObject g = new GameObject("Tutorial Controller");
-                    s_instance = g.AddComponent<LT_StagesController>() as LT_StagesController;
+                    s_instance = new GameObject("Tutorial Controller").AddComponent<LT_StagesController>();
                 }
 
                 return s_instance;

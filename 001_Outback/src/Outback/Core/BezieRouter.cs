@@ -71,8 +71,7 @@ namespace Outback.Core {
                 curvePos = new Vector3(pos.x,0,pos.z);
                 vectorToPoint =  (curvePos-currPos).normalized;
             }
-            Vector3 dirNew = vectorToPoint;
-            dirNew = Objects[nm].transform.InverseTransformDirection(dirNew);
+            Vector3 dirNew = Objects[nm].transform.InverseTransformDirection(vectorToPoint);
             if(dirrectional)
             {
                 // Steer is an angle in radians from the local x/z direction.
@@ -177,8 +176,7 @@ namespace Outback.Core {
                     nm = i;
                 }
             }
-            var progress = Progress[nm];
-            return progress;
+            return Progress[nm];
         }
     }
 }

@@ -210,8 +210,7 @@ namespace Outback.Inventory
         {
             int index = 0;
 
-            List<DraggableInventoryItemObject> sortItems = new List<DraggableInventoryItemObject>();
-            sortItems = InventoryDataController.SortItemsByName(items);
+            List<DraggableInventoryItemObject> sortItems = InventoryDataController.SortItemsByName(items);
 
             if (IsSort)
                 sortItems = InventoryDataController.SortItemsByType(sortItems, SortType);
@@ -413,8 +412,7 @@ namespace Outback.Inventory
             // 2 CELL INVENTORY ITEM
             else
             {
-                Cell besideCell;
-                besideCell = InventoryDataController.RemoveBesideItem(bottomCell);
+                Cell besideCell = InventoryDataController.RemoveBesideItem(bottomCell);
 
                 refreshInventory();
 

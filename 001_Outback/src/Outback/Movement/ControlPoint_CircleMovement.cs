@@ -62,7 +62,7 @@ namespace Outback.Movement
                 {
                     float atackPointProgress = m_AtackPoints.m_Points[j].m_PosOnCurve;
 
-                    if ((objProgress + 0.15f / (float)(m_Routes[0].CurveCount)) >= atackPointProgress &&
+                    if ((objProgress + 0.15f / m_Routes[0].CurveCount) >= atackPointProgress &&
                         objProgress <= atackPointProgress &&
                         m_AtackPoints.m_HelpersObjs[j].transform.childCount < 1)
                     {

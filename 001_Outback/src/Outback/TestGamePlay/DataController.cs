@@ -200,8 +200,7 @@ namespace Outback.TestGamePlay
             // Here the prefab is found by enemy name, not by preset; no Init is called and the
             // result is null if the prefab lacks TestEnemy.
             GameObject go = MonoBehaviour.Instantiate(Resources.Load<GameObject>("TestGamePlay/" + enemyName), pos, Quaternion.identity);
-            TestEnemy enemy = go.GetComponent<TestEnemy>();
-            return enemy;
+            return go.GetComponent<TestEnemy>();
         }
 
         /// <summary>
