@@ -13,7 +13,7 @@ public class FirstScreenGER : MonoBehaviour {
         Settings
     }
 
-    private ScreenState curState = 0;
+    private ScreenState curState = ScreenState.Main;
     private FirstScreen screen;
     // Use this for initialization
     void Start () {

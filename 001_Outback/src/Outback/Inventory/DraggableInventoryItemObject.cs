@@ -89,7 +89,7 @@ namespace Outback.Inventory
 
         public void OnPointerUp(PointerEventData eventData)
         {
-            transform.localScale = new Vector3(1f, 1f, 1f);
+            transform.localScale = Vector3.one;
 
             // A release before the drag delay has passed counts as a tap: it shows the description
             // and leaves the item in its cell.

@@ -50,7 +50,7 @@ namespace Outback.Inventory
             var inputModule = EventSystem.current.gameObject.GetComponent<StandaloneInputModuleCustom>();
             PointerEventData pointerData;
 
-            inputModule.GetPointerDataPublic(-1, out pointerData, true);
+            inputModule.GetPointerDataPublic(StandaloneInputModuleCustom.kMouseLeftId, out pointerData, true);
 
             if (Input.touchCount > 0)
             {

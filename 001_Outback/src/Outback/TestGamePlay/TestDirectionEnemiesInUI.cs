@@ -175,7 +175,7 @@ namespace Outback.TestGamePlay
                 // Enemies[i].
                 for (int i = arrows.Count; i < WavesController.Instanse.Enemies.Count; i++)
                 {
-                    GameObject go = Instantiate(m_arrow, new Vector3(0, 0, 0), Quaternion.identity);
+                    GameObject go = Instantiate(m_arrow, Vector3.zero, Quaternion.identity);
                     // Reparenting after Instantiate can change the scale, so the scale is reset to
                     // one.
                     go.transform.SetParent(gameObject.transform);
